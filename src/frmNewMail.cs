@@ -12,11 +12,8 @@ using NucleusServer.Utilities;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.UserSkins;
-using DevExpress.Skins;
-using DevExpress.LookAndFeel;
-using Components_l;
 using WSecurity;
+using Tools = Shared.Tools;
 
 
 namespace Mail
@@ -1520,7 +1517,7 @@ namespace Mail
                                         iRet = (int)Constants.FunctionReturn.ERROR;
                                         goto End;
                                     }
-                                    iRet = oDm.Get_SpecterFileConfiguration(Convert.ToInt32(dRow["IDOC_ID"].ToString().Trim()), Convert.ToInt32(dRow["INT_REV_NO"].ToString().Trim()),ref oDsSpecterDoc, ref sErr);
+                                    iRet = Get_SpecterFileConfigurationNames(Convert.ToInt32(dRow["IDOC_ID"].ToString().Trim()), Convert.ToInt32(dRow["INT_REV_NO"].ToString().Trim()),ref oDsSpecterDoc, ref sErr);
                                     if (iRet < 0)
                                     {
                                         iRet = (int)Constants.FunctionReturn.ERROR;

@@ -1,0 +1,7 @@
+namespace NucleusServer.Utilities
+{
+	public class Constants
+	{
+		public enum FunctionReturn { ERROR = -1, SUCCESS = 1 }
+	}
+}
