@@ -1,7 +1,7 @@
 #!/bin/bash
 # Installs what the module needs (Mono with WinForms, Xvfb, PostgreSQL), starts PostgreSQL on 127.0.0.1
-# with its own data folder when it is not running, and (re)creates the database from the schema and the
-# sample data. Safe to run again.   usage: scripts/db.sh
+# with its own data folder when it is not running, and (re)creates the database's tables from the schema
+# and the sample data. Safe to run again.   usage: scripts/db.sh
 set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 PGPORT="${WRENCH_PGPORT:-54329}"
@@ -27,7 +27,8 @@ if ! runuser -u postgres -- "$PGBIN/pg_ctl" -D "$PGDATA" status >/dev/null 2>&1;
 fi
 
 PSQL="psql -q -h 127.0.0.1 -p $PGPORT -U postgres -v ON_ERROR_STOP=1"
-$PSQL -d postgres -c "DROP DATABASE IF EXISTS wrench" -c "CREATE DATABASE wrench" >/dev/null
+$PSQL -d postgres -tc "SELECT 1 FROM pg_database WHERE datname = 'wrench'" | grep -q 1 || $PSQL -d postgres -c "CREATE DATABASE wrench"
+$PSQL -d wrench -c "DROP SCHEMA public CASCADE" -c "CREATE SCHEMA public" >/dev/null 2>&1
 $PSQL -d wrench -f "$ROOT/src/schema.sql" >/dev/null
 $PSQL -d wrench -f "$ROOT/stubs/sample/sample.sql" >/dev/null
 echo "PostgreSQL on 127.0.0.1:$PGPORT, database wrench ready"

@@ -84,8 +84,18 @@ namespace Tests
 	/// </summary>
 	public static class Db
 	{
+		// held from one Reset to the next, so that test runs sharing the database take turns
+		private static NpgsqlConnection oLock = null;
+
 		public static Shared.Tools Reset(string sLogin)
 		{
+			if (oLock != null)
+			{
+				Exec(oLock, "SELECT pg_advisory_unlock_all()");
+				oLock.Dispose();
+			}
+			oLock = Open();
+			Exec(oLock, "SELECT pg_advisory_lock(54329)");
 			using (NpgsqlConnection oConn = Open())
 			{
 				Exec(oConn, "DROP SCHEMA public CASCADE; CREATE SCHEMA public;");
