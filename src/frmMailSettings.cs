@@ -41,6 +41,7 @@ namespace Mail
                 chkAllowExternalMail.CheckedChanged -= new System.EventHandler(this.chkAllowExternalMail_CheckedChanged);
                 // Retrieving the records from the WS SetUp Table
                 loSQLs.Add(@"*, SELECT ALLOW_INTERNAL_MAIL,ALLOW_EXTERNAL_MAIL,ALLOW_SMS,SEND_MAIL_THROUGH_OUTLOOK,AUTO_MAIL_DEL_DAYS,EXT_MAIL_EXPIRY_DAYS,ISNULL(TRANS_DOCNO_FILENAME,0) TRANS_DOCNO_FILENAME,FONT,FONT_SIZE,FONT_STYLE,SHOW_ADD_UI_OUTLOOK  FROM CONFIG_MAIL");
+                loSQLs.Add("*,SELECT DOC_REV_MAIL_MESSAGE FROM SYS_CONFIG");
                 iContextID = oTools.GetData(oTools.Native, loSQLs.ToArray(), ref DsData, ref sErr);
                 if (iContextID != 1)
                 {
@@ -168,6 +169,7 @@ namespace Mail
 
 
 
+                txtMailOnDocumentRevision.Text = DsData.Tables[1].Rows[0]["DOC_REV_MAIL_MESSAGE"].ToString();
                 // set the Font Settings
                 if (DsData.Tables[0].Columns.Contains("FONT") && DsData.Tables[0].Columns.Contains("FONT_STYLE") && DsData.Tables[0].Columns.Contains("FONT_SIZE"))
                 {
@@ -647,6 +649,7 @@ namespace Mail
             resources.ApplyResources(this.btnClearFont, "btnClearFont");
             this.btnClearFont.Name = "btnClearFont";
             this.btnClearFont.UseVisualStyleBackColor = true;
+            this.btnClearFont.Click += new System.EventHandler(this.btnClearFont_Click);
             // 
             // txtFontName
             // 
