@@ -1999,6 +1999,28 @@ namespace Mail
 
         private void ViewAttachmentToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            string sTempFile = "";
+            try
+            {
+                if (xtlAttachments.Selection[0] == null)
+                    return;
+                int iIdoc = Convert.ToInt32(xtlAttachments.Selection[0]["IDOC_ID"].ToString());
+                Utilities.DocumentTools oDm = new Utilities.DocumentTools(ref oTools);
+                if (Convert.ToString(xtlAttachments.Selection[0]["WRENCH_DOC"]) == "1")
+                    iRet = oTools.OpenWithViewer(xtlAttachments.Selection[0]["FILE_PATH"].ToString(), ref sTempFile);
+                else if (oDm.GetDocumentType(iIdoc, Enumerators.Document.DocumentType.ASSOCIATED) == Enumerators.Document.DocumentType.ASSOCIATED)
+                    iRet = oDm.View_Associated(iIdoc, ref sTempFile);
+                else if (oDm.GetDocumentType(iIdoc, Enumerators.Document.DocumentType.EXTERNAL) == Enumerators.Document.DocumentType.EXTERNAL)
+                    iRet = oDm.View_File(iIdoc, ref sTempFile);
+                else
+                    iRet = new Document.DocumentTools(ref oTools).View(iIdoc, ref sTempFile, -1, -1);
+                if (iRet < 0)
+                    throw new Exception(sTempFile);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
 
         private void existingFromWrenchToolStripMenuItem_Click(object sender, EventArgs e)
@@ -2327,6 +2349,7 @@ namespace Mail
             this.tsbtnAttach.MergeAction = System.Windows.Forms.MergeAction.Insert;
             resources.ApplyResources(this.tsbtnAttach, "tsbtnAttach");
             this.tsbtnAttach.Name = "tsbtnAttach";
+            this.tsbtnAttach.Click += new System.EventHandler(this.fileToolStripMenuItem_Click);
             // 
             // toolStripComboBox_Priority1
             // 
