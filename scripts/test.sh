@@ -9,6 +9,8 @@ dotnet build start/Start.csproj -v q -nologo
 dotnet build tests/Tests.csproj -v q -nologo
 RUNNER="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 set +e
+# a home of their own: no dialog settings left from earlier runs (Mono keeps the file dialog's last folder there)
+export HOME="$(mktemp -d)"
 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$RUNNER" tests/bin/Debug/net48/Tests.dll -noshadow -xml /tmp/wrench-tests.xml
 RC=$?
 set -e

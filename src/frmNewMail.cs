@@ -952,7 +952,7 @@ namespace Mail
                             for (int iRow = 0; iRow < oDrs.Length; iRow++)
                                 sPriveledgedUsers = sPriveledgedUsers.Length == 0 ? oDrs[iRow]["LOGIN_NAME"].ToString() : sPriveledgedUsers + ", " + oDrs[iRow]["LOGIN_NAME"].ToString();
                             MessageBox.Show(MsgManager.GetMessage("M_1615") + sPriveledgedUsers + "\nsince internal mail is disabled for recipient(s).", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                            if (oDrs.Length == oDsMailSetting.Tables[0].Rows.Count)
+                            if (oDrs.Length == oDsTo.Tables[0].Rows.Count)
                                 return;
                         }
                     }

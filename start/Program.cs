@@ -40,30 +40,30 @@ namespace Start
 			switch (args[2])
 			{
 				case "compose":
-					Application.Run(new frmNewMail(ref oTools));
+					new frmNewMail(ref oTools).ShowDialog();
 					break;
 				case "compose-to":
 					oDs = null;
 					oTools.GetData(oTools.Native, new string[] { "*,SELECT LOGIN_NAME, USER_NAME, 'O' AS ROW_STATUS FROM USER_MSTR WHERE LOGIN_NAME IN (N'" + string.Join("',N'", Array.ConvertAll(sArgs, oTools.CompileSQL)) + "')" }, ref oDs, ref sErr);
-					Application.Run(new frmNewMail(ref oTools, "", "", oDs));
+					new frmNewMail(ref oTools, "", "", oDs).ShowDialog();
 					break;
 				case "compose-documents":
 					oDs = null;
 					oTools.GetData(oTools.Native, new string[] { "*,SELECT IDOC_ID, INT_REV_NO AS REV_NO FROM DOC_INFO WHERE IDOC_ID IN (" + string.Join(",", Array.ConvertAll(sArgs, int.Parse)) + ")" }, ref oDs, ref sErr);
 					new frmInternalMail(ref oTools).UpdateDocDetailsForAttachments(ref oDs, ref sErr);
-					Application.Run(new frmNewMail(ref oTools, oDs, "", ""));
+					new frmNewMail(ref oTools, oDs, "", "").ShowDialog();
 					break;
 				case "compose-mom":
 					frmNewMail oMom = new frmNewMail(ref oTools);
 					oMom.iFromMom = 1;
 					oMom.iMomId = int.Parse(sArgs[0]);
-					Application.Run(oMom);
+					oMom.ShowDialog();
 					break;
 				case "view":
-					Application.Run(new frmViewMail(ref oTools, int.Parse(sArgs[0])));
+					new frmViewMail(ref oTools, int.Parse(sArgs[0])).ShowDialog();
 					break;
 				case "display":
-					Application.Run(Display(ref oTools, int.Parse(sArgs[0])));
+					Display(ref oTools, int.Parse(sArgs[0])).ShowDialog();
 					break;
 				case "add-folder":
 					frmAddFolder oAdd = new frmAddFolder(ref oTools);
@@ -71,10 +71,10 @@ namespace Start
 					Console.WriteLine("FolderName=" + oAdd.FolderName + " GFolderID=" + oAdd.GFolderID);
 					break;
 				case "rules":
-					Application.Run(new frmMsgRule(ref oTools));
+					new frmMsgRule(ref oTools).ShowDialog();
 					break;
 				case "settings":
-					Application.Run(SettingsHost(ref oTools));
+					SettingsHost(ref oTools).ShowDialog();
 					break;
 				case "notifications":
 				case "my-notifications":
@@ -85,7 +85,7 @@ namespace Start
 					frmExternalMailConfigure oNotify = new frmExternalMailConfigure(ref oTools, Flag(oRow[0]), Flag(oRow[1]), Flag(oRow[2]), bMine ? 1 : 0, bMine ? 0 : 1);
 					if (bMine)
 						oNotify.sCurrentLoginName = oTools.LoginName;
-					Application.Run(oNotify);
+					oNotify.ShowDialog();
 					break;
 				default:
 					Console.Error.WriteLine(sUsage);

@@ -15,21 +15,17 @@ namespace Tests
 {
 	public class AttachmentTests
 	{
-		private const string sViewerLog = "/tmp/wrench-viewer.log";
 		private static readonly string sDir = Path.Combine(Path.GetTempPath(), "wrench-attach");
 
 		private static frmNewMail Compose(string sLogin)
 		{
 			Shared.Tools oTools = Db.Reset(sLogin);
-			File.Delete(sViewerLog);
 			Directory.CreateDirectory(sDir);
 			return Ui.Show(new frmNewMail(ref oTools));
 		}
 
 		private static List<string> Click(Form oForm, string sItem, Func<Form, bool> answer = null, DialogResult eAnswer = DialogResult.OK)
 		{
-			// tests/App.config's viewer path is relative to the checkout (the runner and the file dialog move the current directory)
-			Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 			return Ui.Run(() => Ui.Find<ToolStripItem>(oForm, sItem).PerformClick(), eAnswer, answer);
 		}
 
@@ -93,15 +89,6 @@ namespace Tests
 			return Db.Query("SELECT IDOC_ID FROM MAIL_ATTACHMENTS WHERE MAIL_ID = (SELECT MAX(MAIL_ID) FROM MAIL_BOX) ORDER BY IDOC_ID").Rows.Cast<DataRow>().Select(r => (int)r[0]).ToArray();
 		}
 
-		/// <summary>The viewer (tests/viewer.sh) was started on the file, which holds the content</summary>
-		private static void AssertViewed(string sPath, string sContent)
-		{
-			for (int i = 0; i < 100 && !(File.Exists(sViewerLog) && File.ReadAllLines(sViewerLog).Contains(sPath)); i++)
-				Thread.Sleep(50);
-			Assert.Contains(sPath, File.Exists(sViewerLog) ? File.ReadAllLines(sViewerLog) : new string[0]);
-			Assert.Equal(sContent, File.ReadAllText(sPath));
-		}
-
 		[Fact]
 		public void FileIsAttachedCheckedStoredOnSendAndOpensForTheRecipient()
 		{
@@ -131,7 +118,7 @@ namespace Tests
 			Assert.Equal(new[] { "4" }, Listed(oView, "FILETYPE_ID"));
 			File.Delete(Path.Combine(Path.GetTempPath(), "notes.txt"));
 			Assert.Empty(Click(oView, "ViewAttachmentToolStripMenuItem"));
-			AssertViewed(Path.Combine(Path.GetTempPath(), "notes.txt"), "Meeting notes");
+			Ui.AssertViewed(Path.Combine(Path.GetTempPath(), "notes.txt"), "Meeting notes");
 			oView.Close();
 		}
 
@@ -194,13 +181,13 @@ namespace Tests
 
 			Select(oForm, "Pump specification");
 			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
-			AssertViewed(Path.Combine(Path.GetTempPath(), "DOC-001.TXT"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "101")));
+			Ui.AssertViewed(Path.Combine(Path.GetTempPath(), "DOC-001.TXT"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "101")));
 			Select(oForm, "Valve drawing (specter file)");
 			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
-			AssertViewed(Path.Combine(Path.GetTempPath(), "DOC-002-S.TXT"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "103")));
+			Ui.AssertViewed(Path.Combine(Path.GetTempPath(), "DOC-002-S.TXT"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "103")));
 			Select(oForm, "draft.txt");
 			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
-			AssertViewed(sFile, "Draft");
+			Ui.AssertViewed(sFile, "Draft");
 			oForm.Close();
 		}
 	}

@@ -48,6 +48,8 @@ namespace Tests
 			oTimer.Start();
 			try
 			{
+				// tests/App.config's viewer path is relative to the checkout; the runner and the file dialog move the current directory
+				Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 				act();
 				Application.DoEvents();
 			}
@@ -68,6 +70,19 @@ namespace Tests
 			Application.DoEvents();
 			return oForm;
 		}
+
+		/// <summary>
+		/// The viewer (tests/viewer.sh) was started on the file, which holds the content
+		/// </summary>
+		public static void AssertViewed(string sPath, string sContent)
+		{
+			for (int i = 0; i < 100 && !(File.Exists(sViewerLog) && File.ReadAllLines(sViewerLog).Contains(sPath)); i++)
+				System.Threading.Thread.Sleep(50);
+			Assert.Contains(sPath, File.Exists(sViewerLog) ? File.ReadAllLines(sViewerLog) : new string[0]);
+			Assert.Equal(sContent, File.ReadAllText(sPath));
+		}
+
+		public const string sViewerLog = "/tmp/wrench-viewer.log";
 
 		public static T Find<T>(Control oParent, string sName) where T : class
 		{
@@ -94,6 +109,7 @@ namespace Tests
 				Exec(oLock, "SELECT pg_advisory_unlock_all()");
 				oLock.Dispose();
 			}
+			File.Delete(Ui.sViewerLog);
 			oLock = Open();
 			Exec(oLock, "SELECT pg_advisory_lock(54329)");
 			using (NpgsqlConnection oConn = Open())

@@ -14,12 +14,9 @@ namespace Tests
 {
 	public class ViewMailTests
 	{
-		private const string sViewerLog = "/tmp/wrench-viewer.log";
 
 		private static List<string> Click(Form oForm, string sItem, Func<Form, bool> answer = null)
 		{
-			// tests/App.config's viewer path is relative to the checkout
-			Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 			return Ui.Run(() => Ui.Find<ToolStripItem>(oForm, sItem).PerformClick(), DialogResult.OK, answer);
 		}
 
@@ -72,15 +69,11 @@ namespace Tests
 		public void AttachmentIsCopiedOutOfTheVaultAndOpenedWithTheViewer()
 		{
 			Shared.Tools oTools = Db.Reset("alice");
-			File.Delete(sViewerLog);
 			string sTemp = Path.Combine(Path.GetTempPath(), "DOC-001.TXT");
 			File.Delete(sTemp);
 			frmViewMail oForm = Ui.Show(new frmViewMail(ref oTools, 1));
 			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
-			for (int i = 0; i < 100 && !File.Exists(sViewerLog); i++)
-				Thread.Sleep(50);
-			Assert.Equal(new[] { sTemp }, File.ReadAllLines(sViewerLog));
-			Assert.StartsWith("Pump specification", File.ReadAllText(sTemp));
+			Ui.AssertViewed(sTemp, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "101")));
 			oForm.Close();
 
 			// a mail without attachments: nothing is selected
