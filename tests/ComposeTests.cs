@@ -98,7 +98,7 @@ namespace Tests
 		public void AddressesGoOutWhenAllowedAndDisabledRecipientsAreNamedAndSkipped()
 		{
 			Shared.Tools oTools = Db.Reset("alice");
-			Db.Exec("UPDATE CONFIG_MAIL SET ALLOW_EXTERNAL_MAIL = 1; INSERT INTO MAIL_SETTINGS_USR VALUES ('bob', 3, 0, 1, 0), ('carol', 3, 1, 1, 0)");
+			Db.Exec("UPDATE CONFIG_MAIL SET ALLOW_EXTERNAL_MAIL = 1; INSERT INTO MAIL_SETTINGS_USR VALUES ('bob', 3, 0, 1, 0)");
 			frmNewMail oForm = Ui.Show(new frmNewMail(ref oTools));
 			Ui.Find<TextBox>(oForm, "txtTo").Text = "bob; someone@outside.org";
 			Ui.Find<TextBox>(oForm, "txtCC").Text = "carol";
