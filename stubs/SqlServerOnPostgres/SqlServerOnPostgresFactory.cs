@@ -18,19 +18,14 @@ namespace SqlServerOnPostgres
         private SqlServerOnPostgresFactory() { }
 
         public override DbConnection CreateConnection() { return new SqlServerOnPostgresConnection(); }
-        public override DbCommand CreateCommand() { return new SqlServerOnPostgresCommand(); }
         public override DbDataAdapter CreateDataAdapter() { return new SqlServerOnPostgresDataAdapter(); }
-        public override DbParameter CreateParameter() { return new NpgsqlParameter(); }
-        public override DbConnectionStringBuilder CreateConnectionStringBuilder() { return new NpgsqlConnectionStringBuilder(); }
     }
 
     /// <summary>A connection to PostgreSQL (wraps NpgsqlConnection).</summary>
     public sealed class SqlServerOnPostgresConnection : DbConnection
     {
-        private readonly NpgsqlConnection inner;
+        private readonly NpgsqlConnection inner = new NpgsqlConnection();
 
-        public SqlServerOnPostgresConnection() { inner = new NpgsqlConnection(); }
-        public SqlServerOnPostgresConnection(string connectionString) { inner = new NpgsqlConnection(connectionString); }
 
         /// <summary>The wrapped Npgsql connection.</summary>
         public NpgsqlConnection Inner { get { return inner; } }
@@ -52,10 +47,7 @@ namespace SqlServerOnPostgres
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            NpgsqlTransaction tx = isolationLevel == IsolationLevel.Unspecified
-                ? inner.BeginTransaction()
-                : inner.BeginTransaction(isolationLevel);
-            return new SqlServerOnPostgresTransaction(this, tx);
+            return new SqlServerOnPostgresTransaction(this, inner.BeginTransaction());
         }
 
         protected override DbCommand CreateDbCommand()
@@ -106,17 +98,6 @@ namespace SqlServerOnPostgres
         private SqlServerOnPostgresConnection connection;
         private SqlServerOnPostgresTransaction transaction;
 
-        public SqlServerOnPostgresCommand() { }
-
-        public SqlServerOnPostgresCommand(string commandText, SqlServerOnPostgresConnection connection)
-        {
-            CommandText = commandText;
-            Connection = connection;
-        }
-
-        /// <summary>The wrapped Npgsql command (its CommandText is the rewritten text once the command has run).</summary>
-        public NpgsqlCommand Inner { get { return inner; } }
-
         /// <summary>The T-SQL text, as the caller set it.</summary>
         public override string CommandText { get; set; }
 
@@ -142,8 +123,6 @@ namespace SqlServerOnPostgres
             get { return connection; }
             set
             {
-                if (value != null && !(value is SqlServerOnPostgresConnection))
-                    throw new ArgumentException("Expected a SqlServerOnPostgresConnection.", "value");
                 connection = (SqlServerOnPostgresConnection)value;
                 inner.Connection = connection == null ? null : connection.Inner;
             }
@@ -154,8 +133,6 @@ namespace SqlServerOnPostgres
             get { return transaction; }
             set
             {
-                if (value != null && !(value is SqlServerOnPostgresTransaction))
-                    throw new ArgumentException("Expected a SqlServerOnPostgresTransaction.", "value");
                 transaction = (SqlServerOnPostgresTransaction)value;
                 inner.Transaction = transaction == null ? null : transaction.Inner;
             }
@@ -188,11 +165,5 @@ namespace SqlServerOnPostgres
     /// <summary>A data adapter over the stand-in's commands (Fill runs SelectCommand through the rewriter).</summary>
     public sealed class SqlServerOnPostgresDataAdapter : DbDataAdapter
     {
-        public SqlServerOnPostgresDataAdapter() { }
-
-        public SqlServerOnPostgresDataAdapter(SqlServerOnPostgresCommand selectCommand)
-        {
-            SelectCommand = selectCommand;
-        }
     }
 }
