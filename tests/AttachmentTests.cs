@@ -24,11 +24,6 @@ namespace Tests
 			return Ui.Show(new frmNewMail(ref oTools));
 		}
 
-		private static List<string> Click(Form oForm, string sItem, Func<Form, bool> answer = null, DialogResult eAnswer = DialogResult.OK)
-		{
-			return Ui.Run(() => Ui.Find<ToolStripItem>(oForm, sItem).PerformClick(), eAnswer, answer);
-		}
-
 		/// <summary>Mono's open-file dialog: types the path into the file name box and presses Open</summary>
 		private static Func<Form, bool> ChooseFile(string sPath)
 		{
@@ -76,12 +71,7 @@ namespace Tests
 		{
 			Ui.Find<TextBox>(oForm, "txtTo").Text = "bob";
 			Ui.Find<TextBox>(oForm, "txtSubject").Text = "Attachments";
-			Assert.Equal(new[] { ToolsOf(oForm).GetMessage(WMsg.MsgManager.GetMessage("M_1971"), 1000029, true) }, Click(oForm, "tsbtnSend"));
-		}
-
-		private static Shared.Tools ToolsOf(Form oForm)
-		{
-			return (Shared.Tools)oForm.GetType().GetField("oTools", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm);
+			Assert.Equal(new[] { Ui.Msg("M_1971", 1000029) }, Ui.Click(oForm, "tsbtnSend"));
 		}
 
 		private static int[] SentAttachments()
@@ -99,10 +89,10 @@ namespace Tests
 			File.WriteAllText(sBig, new string('x', 1100000));
 			File.WriteAllText(sFile, "Meeting notes");
 
-			Assert.Contains("The file type .EXE is restricted.", Click(oForm, "tsbtnAttach", ChooseFile(sExe)).Single());
-			Assert.Equal(new[] { "The file exceeds the allowed size of 1 MB." }, Click(oForm, "fileToolStripMenuItem", ChooseFile(sBig)));
+			Assert.Contains("The file type .EXE is restricted.", Ui.Click(oForm, "tsbtnAttach", ChooseFile(sExe)).Single());
+			Assert.Equal(new[] { "The file exceeds the allowed size of 1 MB." }, Ui.Click(oForm, "fileToolStripMenuItem", ChooseFile(sBig)));
 			Assert.Empty(Listed(oForm, "DOC_DESCRIPTION"));
-			Assert.Empty(Click(oForm, "tsbtnAttach", ChooseFile(sFile)));
+			Assert.Empty(Ui.Click(oForm, "tsbtnAttach", ChooseFile(sFile)));
 			Assert.Equal(new[] { "notes.txt" }, Listed(oForm, "DOC_DESCRIPTION"));
 			Assert.Equal(new[] { sFile }, Listed(oForm, "FILE_PATH"));
 
@@ -117,7 +107,7 @@ namespace Tests
 			frmViewMail oView = Ui.Show(new frmViewMail(ref oBob, (int)Db.Scalar("SELECT MAX(MAIL_ID) FROM MAIL_BOX")));
 			Assert.Equal(new[] { "4" }, Listed(oView, "FILETYPE_ID"));
 			File.Delete(Path.Combine(Path.GetTempPath(), "notes.txt"));
-			Assert.Empty(Click(oView, "ViewAttachmentToolStripMenuItem"));
+			Assert.Empty(Ui.Click(oView, "ViewAttachmentToolStripMenuItem"));
 			Ui.AssertViewed(Path.Combine(Path.GetTempPath(), "notes.txt"), "Meeting notes");
 			oView.Close();
 		}
@@ -126,15 +116,15 @@ namespace Tests
 		public void WrenchDocumentsAreChosenWithTheirFileTypeAndAssociatedFiles()
 		{
 			frmNewMail oForm = Compose("alice");
-			Assert.Empty(Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments()));
+			Assert.Empty(Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments()));
 			Assert.Empty(Listed(oForm, "IDOC_ID"));
 
 			Assert.Equal(new[] { "The user alice has no SHARE_MONO right on the document 4. [2065006]" },
-				Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-004")));
+				Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-004")));
 			Assert.Empty(Listed(oForm, "IDOC_ID"));
 
 			// DOC-002 is distributed as its associated (specter) file, DOC-002-S
-			Assert.Empty(Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001", "DOC-002")));
+			Assert.Empty(Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001", "DOC-002")));
 			Assert.Equal(new[] { "3", "1" }, Listed(oForm, "IDOC_ID"));
 			Assert.Equal("4", Listed(oForm, "FILETYPE_ID")[1]);
 			Assert.Equal("DOC-001", Listed(oForm, "DOC_NO")[1]);
@@ -145,10 +135,10 @@ namespace Tests
 		public void AnAdminNeedsNoRightsButADocumentWithoutConfigurationIsRefused()
 		{
 			frmNewMail oForm = Compose("admin");
-			Assert.Empty(Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-004")));
+			Assert.Empty(Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-004")));
 			Db.Exec("UPDATE DOC_INFO SET GENO_KEY = NULL WHERE IDOC_ID = 1");
-			Assert.Equal(new[] { ToolsOf(oForm).GetMessage(WMsg.MsgManager.GetMessage("M_5667"), 1000034, true) },
-				Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001")));
+			Assert.Equal(new[] { Ui.Msg("M_5667", 1000034) },
+				Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001")));
 			Assert.Equal(new[] { "4" }, Listed(oForm, "IDOC_ID"));
 			oForm.Close();
 		}
@@ -157,12 +147,12 @@ namespace Tests
 		public void DeletedAttachmentLeavesTheListAndIsNotSent()
 		{
 			frmNewMail oForm = Compose("alice");
-			Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001", "DOC-002"));
+			Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001", "DOC-002"));
 			Select(oForm, "Pump specification");
-			Assert.Equal(new[] { ToolsOf(oForm).GetMessage(WMsg.MsgManager.GetMessage("M_688"), 1000064, true) },
-				Click(oForm, "deleteAttachmentToolStripMenuItem", null, DialogResult.No));
+			Assert.Equal(new[] { Ui.Msg("M_688", 1000064) },
+				Ui.Click(oForm, "deleteAttachmentToolStripMenuItem", null, DialogResult.No));
 			Assert.Equal(2, Listed(oForm, "IDOC_ID").Length);
-			Click(oForm, "deleteAttachmentToolStripMenuItem", null, DialogResult.Yes);
+			Ui.Click(oForm, "deleteAttachmentToolStripMenuItem", null, DialogResult.Yes);
 			Assert.Equal(new[] { "3" }, Listed(oForm, "IDOC_ID"));
 			Send(oForm);
 			Assert.Equal(new[] { 3 }, SentAttachments());
@@ -174,19 +164,19 @@ namespace Tests
 			frmNewMail oForm = Compose("alice");
 			string sFile = Path.Combine(sDir, "draft.txt");
 			File.WriteAllText(sFile, "Draft");
-			Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001", "DOC-002"));
-			Click(oForm, "fileToolStripMenuItem", ChooseFile(sFile));
+			Ui.Click(oForm, "existingFromWrenchToolStripMenuItem", ChooseDocuments("DOC-001", "DOC-002"));
+			Ui.Click(oForm, "fileToolStripMenuItem", ChooseFile(sFile));
 			foreach (string sName in new[] { "DOC-001.TXT", "DOC-002-S.TXT" })
 				File.Delete(Path.Combine(Path.GetTempPath(), sName));
 
 			Select(oForm, "Pump specification");
-			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
+			Assert.Empty(Ui.Click(oForm, "ViewAttachmentToolStripMenuItem"));
 			Ui.AssertViewed(Path.Combine(Path.GetTempPath(), "DOC-001.TXT"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "101")));
 			Select(oForm, "Valve drawing (specter file)");
-			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
+			Assert.Empty(Ui.Click(oForm, "ViewAttachmentToolStripMenuItem"));
 			Ui.AssertViewed(Path.Combine(Path.GetTempPath(), "DOC-002-S.TXT"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "103")));
 			Select(oForm, "draft.txt");
-			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
+			Assert.Empty(Ui.Click(oForm, "ViewAttachmentToolStripMenuItem"));
 			Ui.AssertViewed(sFile, "Draft");
 			oForm.Close();
 		}

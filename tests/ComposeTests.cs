@@ -11,11 +11,6 @@ namespace Tests
 {
 	public class ComposeTests
 	{
-		private static string Msg(string sCode, int iId)
-		{
-			return WMsg.MsgManager.GetMessage(sCode) + " [" + iId + "]";
-		}
-
 		/// <summary>
 		/// Answers the user search: notes which users were ticked, ticks exactly the given ones, clicks OK
 		/// </summary>
@@ -30,17 +25,6 @@ namespace Tests
 				Ui.Find<Button>(oDialog, "btnOk").PerformClick();
 				return true;
 			};
-		}
-
-		private static System.Collections.Generic.List<string> Send(frmNewMail oForm, DialogResult eAnswer = DialogResult.OK)
-		{
-			return Ui.Run(() => Ui.Find<ToolStripButton>(oForm, "tsbtnSend").PerformClick(), eAnswer);
-		}
-
-		private static string Recipients(int iMailId)
-		{
-			return string.Join(" ", Db.Query("SELECT MAIL_TO, MAIL_MODE, MAIL_STATUS, FOLDER_ID, EXT_MAIL_PENDING FROM MAIL_RECIPIENTS WHERE MAIL_ID = " + iMailId + " ORDER BY MAIL_TO")
-				.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
 		}
 
 		[Fact]
@@ -63,7 +47,7 @@ namespace Tests
 			Ui.Find<TextBox>(oForm, "txtSubject").Text = "Pump test";
 			Ui.Find<WrenchEditorControl.LAMBEditor>(oForm, "lambEditor").Controls[0].Text = "Hello,\r\nthe <pump> & valve run.";
 			Ui.Find<ToolStripComboBox>(oForm, "toolStripComboBox_Priority1").SelectedItem = "High Priority";
-			Assert.Equal(new[] { Msg("M_1971", 1000029) }, Send(oForm));
+			Assert.Equal(new[] { Ui.Msg("M_1971", 1000029) }, Ui.Click(oForm, "tsbtnSend"));
 			Assert.True(oForm.IsDisposed);
 			Assert.Equal(1, oForm.OperationStatus);
 
@@ -71,7 +55,7 @@ namespace Tests
 			Assert.Equal(new object[] { "alice", "Pump test", "Hello,\nthe <pump> & valve run.", 1, "MAIL", 0, 1 },
 				new[] { "MAIL_FROM", "SUBJECT", "MESSAGE", "PRIORITY", "OBJECT_TYPE", "OBJECT_ID", "MAIL_ORIGIN" }.Select(c => oMail[c]));
 			Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d$", oMail["MAIL_DATE"].ToString());
-			Assert.Equal("admin,0,0,1,0 bob,0,0,1,0 carol,1,0,5,0", Recipients(2));
+			Assert.Equal("admin,0,0,1,0 bob,0,0,1,0 carol,1,0,5,0", Db.Recipients(2));
 		}
 
 		[Fact]
@@ -79,14 +63,14 @@ namespace Tests
 		{
 			Shared.Tools oTools = Db.Reset("alice");
 			frmNewMail oForm = Ui.Show(new frmNewMail(ref oTools));
-			Assert.StartsWith(Msg("M_3334", 1000028), Send(oForm).Single());
+			Assert.StartsWith(Ui.Msg("M_3334", 1000028), Ui.Click(oForm, "tsbtnSend").Single());
 
 			Ui.Find<TextBox>(oForm, "txtTo").Text = "bob";
-			Assert.Equal(new[] { Msg("M_7643", 1000023) }, Send(oForm, DialogResult.No));
+			Assert.Equal(new[] { Ui.Msg("M_7643", 1000023) }, Ui.Click(oForm, "tsbtnSend", null, DialogResult.No));
 
 			Ui.Find<TextBox>(oForm, "txtSubject").Text = "Hi";
 			Ui.Find<TextBox>(oForm, "txtCC").Text = "zed, someone@outside.org";
-			string sRefusal = Send(oForm).Single();
+			string sRefusal = Ui.Click(oForm, "tsbtnSend").Single();
 			Assert.Contains("zed", sRefusal);
 			Assert.Contains("someone@outside.org", sRefusal);
 			Assert.False(oForm.IsDisposed);
@@ -103,11 +87,11 @@ namespace Tests
 			Ui.Find<TextBox>(oForm, "txtTo").Text = "bob; someone@outside.org";
 			Ui.Find<TextBox>(oForm, "txtCC").Text = "carol";
 			Ui.Find<TextBox>(oForm, "txtSubject").Text = "Hi";
-			var oTexts = Send(oForm);
+			var oTexts = Ui.Click(oForm, "tsbtnSend");
 			Assert.Equal(2, oTexts.Count);
 			Assert.StartsWith("Mail is not delivered to bob\n", oTexts[0]);
-			Assert.Equal(Msg("M_1971", 1000029), oTexts[1]);
-			Assert.Equal("carol,1,0,1,0 someone@outside.org,0,0,1,1", Recipients(2));
+			Assert.Equal(Ui.Msg("M_1971", 1000029), oTexts[1]);
+			Assert.Equal("carol,1,0,1,0 someone@outside.org,0,0,1,1", Db.Recipients(2));
 		}
 
 		[Fact]
@@ -120,8 +104,8 @@ namespace Tests
 			frmNewMail oForm = Ui.Show(new frmNewMail(ref oTools, "", "", oDs));
 			Assert.Equal("bob;carol;", Ui.Find<TextBox>(oForm, "txtTo").Text);
 			Ui.Find<TextBox>(oForm, "txtSubject").Text = "Hi";
-			Assert.Equal(new[] { Msg("M_1971", 1000029) }, Send(oForm));
-			Assert.Equal("bob,0,0,1,0 carol,0,0,1,0", Recipients(2));
+			Assert.Equal(new[] { Ui.Msg("M_1971", 1000029) }, Ui.Click(oForm, "tsbtnSend"));
+			Assert.Equal("bob,0,0,1,0 carol,0,0,1,0", Db.Recipients(2));
 		}
 
 		[Fact]
@@ -136,7 +120,7 @@ namespace Tests
 			var xtlAttachments = Ui.Find<DevExpress.XtraTreeList.TreeList>(oForm, "xtlAttachments");
 			Assert.Equal(new[] { "DOC-001", "DOC-002" }, xtlAttachments.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(n => n.GetValue("DOC_NO").ToString()));
 			Ui.Find<TextBox>(oForm, "txtTo").Text = "bob";
-			Assert.Equal(new[] { Msg("M_1971", 1000029) }, Send(oForm));
+			Assert.Equal(new[] { Ui.Msg("M_1971", 1000029) }, Ui.Click(oForm, "tsbtnSend"));
 			Assert.Equal("1,0 2,1", string.Join(" ", Db.Query("SELECT IDOC_ID, REV_NO FROM MAIL_ATTACHMENTS WHERE MAIL_ID = 2 ORDER BY IDOC_ID")
 				.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray))));
 		}
@@ -151,10 +135,10 @@ namespace Tests
 			Ui.Show(oForm);
 			Ui.Find<TextBox>(oForm, "txtTo").Text = "bob";
 			Ui.Find<TextBox>(oForm, "txtSubject").Text = "Minutes";
-			Assert.Empty(Send(oForm));
+			Assert.Empty(Ui.Click(oForm, "tsbtnSend"));
 			Assert.Equal(1, oForm.OperationStatus);
 			Assert.Equal(new object[] { "MOM", 7 }, Db.Query("SELECT OBJECT_TYPE, OBJECT_ID FROM MAIL_BOX WHERE MAIL_ID = 2").Rows[0].ItemArray);
-			Assert.Equal("bob,0,0,1,0", Recipients(2));
+			Assert.Equal("bob,0,0,1,0", Db.Recipients(2));
 		}
 
 		[Fact]

@@ -62,6 +62,22 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// Clicks a toolbar or menu item of the form, answering what it opens as Run does
+		/// </summary>
+		public static List<string> Click(Form oForm, string sItem, Func<Form, bool> answer = null, DialogResult eAnswer = DialogResult.OK)
+		{
+			return Run(() => Find<ToolStripItem>(oForm, sItem).PerformClick(), eAnswer, answer);
+		}
+
+		/// <summary>
+		/// A catalog message as the forms show it, with its id
+		/// </summary>
+		public static string Msg(string sCode, int iId)
+		{
+			return WMsg.MsgManager.GetMessage(sCode) + " [" + iId + "]";
+		}
+
+		/// <summary>
 		/// Shows the form as the host does and lets its Load run
 		/// </summary>
 		public static T Show<T>(T oForm) where T : Form
@@ -133,6 +149,15 @@ namespace Tests
 		{
 			using (NpgsqlConnection oConn = Open())
 				return new NpgsqlCommand(sSQL, oConn).ExecuteScalar();
+		}
+
+		/// <summary>
+		/// The mail's recipient rows, "MAIL_TO,MAIL_MODE,MAIL_STATUS,FOLDER_ID,EXT_MAIL_PENDING" each, by MAIL_TO
+		/// </summary>
+		public static string Recipients(int iMailId)
+		{
+			return string.Join(" ", Query("SELECT MAIL_TO, MAIL_MODE, MAIL_STATUS, FOLDER_ID, EXT_MAIL_PENDING FROM MAIL_RECIPIENTS WHERE MAIL_ID = " + iMailId + " ORDER BY MAIL_TO")
+				.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
 		}
 
 		public static void Exec(string sSQL)

@@ -14,18 +14,6 @@ namespace Tests
 {
 	public class ViewMailTests
 	{
-
-		private static List<string> Click(Form oForm, string sItem, Func<Form, bool> answer = null)
-		{
-			return Ui.Run(() => Ui.Find<ToolStripItem>(oForm, sItem).PerformClick(), DialogResult.OK, answer);
-		}
-
-		private static string Recipients(int iMailId)
-		{
-			return string.Join(" ", Db.Query("SELECT MAIL_TO, MAIL_MODE, MAIL_STATUS FROM MAIL_RECIPIENTS WHERE MAIL_ID = " + iMailId + " ORDER BY MAIL_TO")
-				.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
-		}
-
 		/// <summary>Answers the reply form: notes its To, CC, subject and message, then clicks Send</summary>
 		private static Func<Form, bool> SendReply(string[] rsSeen)
 		{
@@ -72,14 +60,14 @@ namespace Tests
 			string sTemp = Path.Combine(Path.GetTempPath(), "DOC-001.TXT");
 			File.Delete(sTemp);
 			frmViewMail oForm = Ui.Show(new frmViewMail(ref oTools, 1));
-			Assert.Empty(Click(oForm, "ViewAttachmentToolStripMenuItem"));
+			Assert.Empty(Ui.Click(oForm, "ViewAttachmentToolStripMenuItem"));
 			Ui.AssertViewed(sTemp, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vault", "101")));
 			oForm.Close();
 
 			// a mail without attachments: nothing is selected
 			Db.Exec("DELETE FROM MAIL_ATTACHMENTS");
 			oForm = Ui.Show(new frmViewMail(ref oTools, 1));
-			Assert.Equal(new[] { "no attachment is selected [1000087]" }, Click(oForm, "ViewAttachmentToolStripMenuItem"));
+			Assert.Equal(new[] { "no attachment is selected [1000087]" }, Ui.Click(oForm, "ViewAttachmentToolStripMenuItem"));
 			oForm.Close();
 		}
 
@@ -89,7 +77,7 @@ namespace Tests
 			Shared.Tools oTools = Db.Reset("alice");
 			string[] sSeen = new string[2];
 			frmViewMail oForm = Ui.Show(new frmViewMail(ref oTools, 1));
-			Assert.Equal(new[] { "Mail sent. [1000029]" }, Click(oForm, "tsbtnReply", SendReply(sSeen)));
+			Assert.Equal(new[] { "Mail sent. [1000029]" }, Ui.Click(oForm, "tsbtnReply", SendReply(sSeen)));
 			Assert.True(oForm.IsDisposed);
 			Assert.Equal("admin;||RE: Pump specification", sSeen[0]);
 			Assert.Matches(@"^(<BR>)+----- Original message -----<BR>From: admin<BR>.*<BR>Hello Alice,<BR>please review", sSeen[1]);
@@ -97,15 +85,15 @@ namespace Tests
 			Assert.Equal(new object[] { "alice", "RE: Pump specification" }, new[] { oReply[0], oReply[1] });
 			Assert.Contains("----- Original message -----\nFrom: admin\n", oReply[2].ToString());
 			Assert.EndsWith("\nHello Alice,\nplease review the attached specification.\nRegards", oReply[2].ToString());
-			Assert.Equal("admin,0,0", Recipients(2));
-			Assert.Equal("alice,0,3 bob,1,3", Recipients(1));
+			Assert.Equal("admin,0,0,1,0", Db.Recipients(2));
+			Assert.Equal("alice,0,3,1,0 bob,1,3,1,0", Db.Recipients(1));
 
 			// bob replies to all: alice, the other recipient, is in CC; bob himself is not
 			Shared.Tools oBob = new Shared.Tools("bob");
 			oForm = Ui.Show(new frmViewMail(ref oBob, 1));
-			Assert.Equal(new[] { "Mail sent. [1000029]" }, Click(oForm, "tsbtnReplyAll", SendReply(sSeen)));
+			Assert.Equal(new[] { "Mail sent. [1000029]" }, Ui.Click(oForm, "tsbtnReplyAll", SendReply(sSeen)));
 			Assert.Equal("admin;|alice;|RE: Pump specification", sSeen[0]);
-			Assert.Equal("admin,0,0 alice,1,0", Recipients(3));
+			Assert.Equal("admin,0,0,1,0 alice,1,0,1,0", Db.Recipients(3));
 		}
 
 		[Fact]
