@@ -40,41 +40,44 @@ namespace Start
 			switch (args[2])
 			{
 				case "compose":
-					new frmNewMail(ref oTools).ShowDialog();
+					ShowAndDispose(new frmNewMail(ref oTools));
 					break;
 				case "compose-to":
 					oDs = null;
 					oTools.GetData(oTools.Native, new string[] { "*,SELECT LOGIN_NAME, USER_NAME, 'O' AS ROW_STATUS FROM USER_MSTR WHERE LOGIN_NAME IN (N'" + string.Join("',N'", Array.ConvertAll(sArgs, oTools.CompileSQL)) + "')" }, ref oDs, ref sErr);
-					new frmNewMail(ref oTools, "", "", oDs).ShowDialog();
+					ShowAndDispose(new frmNewMail(ref oTools, "", "", oDs));
 					break;
 				case "compose-documents":
 					oDs = null;
 					oTools.GetData(oTools.Native, new string[] { "*,SELECT IDOC_ID, INT_REV_NO AS REV_NO FROM DOC_INFO WHERE IDOC_ID IN (" + string.Join(",", Array.ConvertAll(sArgs, int.Parse)) + ")" }, ref oDs, ref sErr);
-					new frmInternalMail(ref oTools).UpdateDocDetailsForAttachments(ref oDs, ref sErr);
-					new frmNewMail(ref oTools, oDs, "", "").ShowDialog();
+					using (frmInternalMail oInternal = new frmInternalMail(ref oTools))
+						oInternal.UpdateDocDetailsForAttachments(ref oDs, ref sErr);
+					ShowAndDispose(new frmNewMail(ref oTools, oDs, "", ""));
 					break;
 				case "compose-mom":
 					frmNewMail oMom = new frmNewMail(ref oTools);
 					oMom.iFromMom = 1;
 					oMom.iMomId = int.Parse(sArgs[0]);
-					oMom.ShowDialog();
+					ShowAndDispose(oMom);
 					break;
 				case "view":
-					new frmViewMail(ref oTools, int.Parse(sArgs[0])).ShowDialog();
+					ShowAndDispose(new frmViewMail(ref oTools, int.Parse(sArgs[0])));
 					break;
 				case "display":
-					Display(ref oTools, int.Parse(sArgs[0])).ShowDialog();
+					ShowAndDispose(Display(ref oTools, int.Parse(sArgs[0])));
 					break;
 				case "add-folder":
 					frmAddFolder oAdd = new frmAddFolder(ref oTools);
 					oAdd.ShowDialog();
 					Console.WriteLine("FolderName=" + oAdd.FolderName + " GFolderID=" + oAdd.GFolderID);
+					oAdd.Dispose();
 					break;
 				case "rules":
-					new frmMsgRule(ref oTools).ShowDialog();
+					ShowAndDispose(new frmMsgRule(ref oTools));
 					break;
 				case "settings":
-					SettingsHost(ref oTools).ShowDialog();
+					// the main window: while a window runs modally, Mono disables every other Form, the page inside it too
+					Application.Run(SettingsHost(ref oTools));
 					break;
 				case "notifications":
 				case "my-notifications":
@@ -85,13 +88,22 @@ namespace Start
 					frmExternalMailConfigure oNotify = new frmExternalMailConfigure(ref oTools, Flag(oRow[0]), Flag(oRow[1]), Flag(oRow[2]), bMine ? 1 : 0, bMine ? 0 : 1);
 					if (bMine)
 						oNotify.sCurrentLoginName = oTools.LoginName;
-					oNotify.ShowDialog();
+					ShowAndDispose(oNotify);
 					break;
 				default:
 					Console.Error.WriteLine(sUsage);
 					return 2;
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// Shows the form and disposes it once it has closed, as the forms do with the dialogs they open
+		/// </summary>
+		private static void ShowAndDispose(Form oForm)
+		{
+			oForm.ShowDialog();
+			oForm.Dispose();
 		}
 
 		private static int Flag(object oValue)
