@@ -114,7 +114,7 @@ namespace Start
 		/// <summary>
 		/// A mail opened from the workspace: read as frmViewMail reads it, shown read-only
 		/// </summary>
-		private static Form Display(ref Shared.Tools oTools, int iMailID)
+		internal static Form Display(ref Shared.Tools oTools, int iMailID)
 		{
 			DataSet oDs = null;
 			string sErr = "";

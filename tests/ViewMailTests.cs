@@ -100,21 +100,9 @@ namespace Tests
 		public void MailDisplayedFromTheWorkspaceIsReadOnlyAndBecomesRead()
 		{
 			Shared.Tools oTools = Db.Reset("alice");
-			// fed as start/Program.cs Display does, as the workspace would
-			DataSet oDs = null;
-			string sErr = "";
-			oTools.GetData(oTools.Native, new string[] {
-				"*,SELECT MAIL_FROM AS MAILFROM FROM MAIL_BOX WHERE MAIL_ID = 1",
-				"*,SELECT MAIL_TO, MAIL_TO AS LOGIN_NAME, USER_NAME FROM MAIL_RECIPIENTS LEFT JOIN USER_MSTR ON LOGIN_NAME = MAIL_TO WHERE MAIL_ID = 1 AND MAIL_MODE = 1",
-				"*,SELECT IDOC_ID, REV_NO FROM MAIL_ATTACHMENTS WHERE MAIL_ID = 1",
-				"*,SELECT SUBJECT, MESSAGE FROM MAIL_BOX WHERE MAIL_ID = 1" }, ref oDs, ref sErr);
-			DataSet oDsTo = new DataSet(), oDsCC = new DataSet(), oDsAttach = new DataSet();
-			oDsTo.Tables.Add(oDs.Tables[0].Copy());
-			oDsCC.Tables.Add(oDs.Tables[1].Copy());
-			oDsAttach.Tables.Add(oDs.Tables[2].Copy());
-			DataRow oMail = oDs.Tables[3].Rows[0];
+			// as the workspace opens it: start/Program.cs Display
 			frmNewMail oForm = null;
-			Assert.Empty(Ui.Run(() => oForm = Ui.Show(new frmNewMail(ref oTools, oDsTo, oDsCC, oDsAttach, oMail["SUBJECT"].ToString(), oMail["MESSAGE"].ToString(), 1, 1))));
+			Assert.Empty(Ui.Run(() => oForm = (frmNewMail)Ui.Show(Start.Program.Display(ref oTools, 1))));
 
 			Assert.Equal(new[] { "admin;", "bob;", "Pump specification" }, new[] { "txtTo", "txtCC", "txtSubject" }.Select(s => Ui.Find<TextBox>(oForm, s).Text));
 			Assert.True(Ui.Find<TextBox>(oForm, "txtSubject").ReadOnly);
