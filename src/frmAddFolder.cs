@@ -194,6 +194,10 @@ namespace Mail
 					sSQL[2] ="*,SELECT count(FOLDER_NAME) FROM MAIL_FOLDER_MSTR where FOLDER_NAME =  N'" + oTools.CompileSQL(txtFolderName.Text.Trim().ToString()) +"'  and  IS_FIXED=1";
 				
 					iRet = oTools.GetData(oTools.Native,sSQL,ref oDs,ref sErr);
+					if (iRet < 0)
+					{
+						throw new System.Exception(sErr);
+					}
 
 					if(Convert.ToInt32(oDs.Tables[0].Rows[0][0].ToString())!=0)
 					{
@@ -218,7 +222,7 @@ namespace Mail
 
 					sSQL =new string[1];
 					sSQL[0] = "INSERT INTO MAIL_FOLDER_MSTR (FOLDER_ID, FOLDER_NAME, IS_FIXED, CREATED_BY)" +
-						"VALUES ("+iFolderID+", N'"+oTools.CompileSQL(txtFolderName.Text)+"',"+ 0 +", N'"+ oTools.CompileSQL(oTools.LoginName)+"')";
+						"VALUES ("+iFolderID+", N'"+oTools.CompileSQL(txtFolderName.Text.Trim())+"',"+ 0 +", N'"+ oTools.CompileSQL(oTools.LoginName)+"')";
 
 					iRet =oTools.ExecuteSQL(oTools.Native, sSQL,ref sStatus,ref sErr);
 
@@ -226,7 +230,7 @@ namespace Mail
 					{
 						throw new System.Exception(sErr);
 					}	
-					FolderName = txtFolderName.Text ;
+					FolderName = txtFolderName.Text.Trim() ;
 					GFolderID = iFolderID ;
 					this.Hide();
 				}

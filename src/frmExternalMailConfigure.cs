@@ -148,7 +148,7 @@ namespace Mail
                     cboModuleName.ValueMember = "MODULE_ID";
                     cboModuleName.DataSource = dsTemp.Tables[0];
                 }
-                if(dsTemp != null && dsTemp.Tables.Count>1)
+                if(dsTemp != null && dsTemp.Tables.Count>2 && dsTemp.Tables[2].Rows.Count>0)
                 {
                     if (dsTemp.Tables[2].Rows[0]["SUBJECT_PREFIX"] != System.DBNull.Value)
                         txtPrefix.Text = dsTemp.Tables[2].Rows[0]["SUBJECT_PREFIX"].ToString();
@@ -272,7 +272,7 @@ namespace Mail
                         string sSQLSys = "IF EXISTS(SELECT 1 FROM MAIL_SETTINGS_SYS WHERE OPERATION_ID= " + oTreeListNode.GetValue("OPERATION_ID").ToString() + ")";
                         sSQLSys += " UPDATE MAIL_SETTINGS_SYS SET ENABLE_INT_MAIL=" + oTreeListNode.GetValue("SEND_INTR_MAIL").ToString() + " , ENABLE_EXT_MAIL= " + oTreeListNode.GetValue("SEND_MAIL").ToString() + " , ENABLE_SMS= " + oTreeListNode.GetValue("SEND_SMS").ToString() + ",IMMEDIATE_EXT_MAIL_REQD = " + oTreeListNode.GetValue("IMMEDIATE_EXT_MAIL_REQD").ToString() + ",ENABLE_SUBJECT_PREFIX = " + oTreeListNode.GetValue("APPLY_PREFIX").ToString() + " WHERE OPERATION_ID = " + oTreeListNode.GetValue("OPERATION_ID").ToString();
                         sSQLSys +=" ELSE";
-                        sSQLSys+= " INSERT INTO MAIL_SETTINGS_SYS (OPERATION_ID,OPERATION_NAME,MODULE_ID,ENABLE_INT_MAIL,ENABLE_EXT_MAIL,IMMEDIATE_EXT_MAIL_REQD,ENABLE_SMS) VALUES (" + oTreeListNode.GetValue("OPERATION_ID").ToString() + ", N'" + oTreeListNode.GetValue("OPERATION_NAME").ToString().Replace("'", "''") + "'," + oTreeListNode.GetValue("MODULE_ID").ToString() + "," + oTreeListNode.GetValue("SEND_INTR_MAIL").ToString() + "," + oTreeListNode.GetValue("SEND_MAIL").ToString() + "," + oTreeListNode.GetValue("IMMEDIATE_EXT_MAIL_REQD").ToString() + "," + oTreeListNode.GetValue("SEND_SMS").ToString() + ")";
+                        sSQLSys+= " INSERT INTO MAIL_SETTINGS_SYS (OPERATION_ID,OPERATION_NAME,MODULE_ID,ENABLE_INT_MAIL,ENABLE_EXT_MAIL,IMMEDIATE_EXT_MAIL_REQD,ENABLE_SMS,ENABLE_SUBJECT_PREFIX) VALUES (" + oTreeListNode.GetValue("OPERATION_ID").ToString() + ", N'" + oTreeListNode.GetValue("OPERATION_NAME").ToString().Replace("'", "''") + "'," + oTreeListNode.GetValue("MODULE_ID").ToString() + "," + oTreeListNode.GetValue("SEND_INTR_MAIL").ToString() + "," + oTreeListNode.GetValue("SEND_MAIL").ToString() + "," + oTreeListNode.GetValue("IMMEDIATE_EXT_MAIL_REQD").ToString() + "," + oTreeListNode.GetValue("SEND_SMS").ToString() + "," + oTreeListNode.GetValue("APPLY_PREFIX").ToString() + ")";
                         lstQuerys.Add(sSQLSys);
                         string sSQLUsr = "IF EXISTS (SELECT 1 FROM MAIL_SETTINGS_USR)";
                         sSQLUsr += " UPDATE MAIL_SETTINGS_USR SET ENABLE_INT_MAIL=CASE WHEN ENABLE_INT_MAIL in(0,1) THEN ENABLE_INT_MAIL ELSE 2 END , ENABLE_EXT_MAIL =CASE WHEN ENABLE_EXT_MAIL in(0,1) THEN ENABLE_EXT_MAIL ELSE 2 END , ENABLE_SMS = CASE WHEN ENABLE_SMS in(0,1) THEN ENABLE_SMS ELSE  2 END  WHERE OPERATION_ID = " + oTreeListNode.GetValue("OPERATION_ID").ToString() ;
@@ -292,6 +292,8 @@ namespace Mail
                     }
                 }
                 iRetVal = oTools.ExecuteSQL(oTools.Native, lstQuerys.ToArray(), ref sSecLinkTypes, ref sMsg);
+                if (iRetVal != 1)
+                    throw (new Exception(sMsg));
                 sSQL[0] = string.Format(" UPDATE CONFIG_MAIL SET SUBJECT_PREFIX=N'{0}' WHERE ID=1", txtPrefix.Text.Replace("'", "''"));
                 iRetVal = oTools.ExecuteSQL(oTools.Native, sSQL, ref sSecLinkTypes, ref sMsg);
                 if (iRetVal != 1)

@@ -39,6 +39,7 @@ namespace Mail
             try
             {
                 chkAllowExternalMail.CheckedChanged -= new System.EventHandler(this.chkAllowExternalMail_CheckedChanged);
+                chkAllowInternalMail.CheckedChanged -= new System.EventHandler(this.chkAllowInternalMail_CheckedChanged);
                 // Retrieving the records from the WS SetUp Table
                 loSQLs.Add(@"*, SELECT ALLOW_INTERNAL_MAIL,ALLOW_EXTERNAL_MAIL,ALLOW_SMS,SEND_MAIL_THROUGH_OUTLOOK,AUTO_MAIL_DEL_DAYS,EXT_MAIL_EXPIRY_DAYS,ISNULL(TRANS_DOCNO_FILENAME,0) TRANS_DOCNO_FILENAME,FONT,FONT_SIZE,FONT_STYLE,SHOW_ADD_UI_OUTLOOK  FROM CONFIG_MAIL");
                 loSQLs.Add("*,SELECT DOC_REV_MAIL_MESSAGE FROM SYS_CONFIG");
@@ -154,7 +155,7 @@ namespace Mail
                 }
                 else
                 {
-                    nuExtMailExpiryDays.Value = 0;
+                    nuExtMailExpiryDays.Value = nuExtMailExpiryDays.Minimum;
                 }
 
                 if (DsData.Tables[0].Rows[0]["TRANS_DOCNO_FILENAME"].ToString().Equals("") ||
@@ -244,7 +245,8 @@ namespace Mail
                 sTempSQL = "Update SYS_CONFIG Set DOC_REV_MAIL_MESSAGE =  N'" + this.oTools.CompileSQL(txtMailOnDocumentRevision.Text.ToString()) + "'";
                 roArLstSQL.Add(sTempSQL);
 
-
+                // the row that the updates below change
+                roArLstSQL.Add("IF NOT EXISTS( SELECT 1 FROM CONFIG_MAIL) INSERT INTO CONFIG_MAIL (ALLOW_INTERNAL_MAIL) VALUES (0)");
 
                 sTempSQL = @"UPDATE CONFIG_MAIL SET SEND_MAIL_THROUGH_OUTLOOK = " + ((chkMailOutlook.Checked == true) ? 1 : 0) +
                     ", AUTO_MAIL_DEL_DAYS = " + ((iMailDelDays == 0) ? "NULL " : iMailDelDays.ToString()) +
@@ -524,6 +526,7 @@ namespace Mail
             {
                 frmConfigureLink frmHyper = new frmConfigureLink(ref oTools);
                 frmHyper.ShowDialog();
+                frmHyper.Dispose();
             }
             catch (System.Exception ex)
             {

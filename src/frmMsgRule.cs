@@ -91,7 +91,7 @@ namespace Mail
 			{
 				if (rsErr != "")
 				{
-					MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					MessageBox.Show(rsErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 			}
 		}
@@ -129,7 +129,7 @@ namespace Mail
 					oTools.ErrorLog(e1.ToString(), e1.Message, "", this.Name, "Mail");
 				}
 				catch (Exception) { }
-				sErr = e1.Message;
+				rsErr = e1.Message;
 				iRet = -1;
 				return iRet;
 			}
@@ -339,6 +339,7 @@ namespace Mail
 				DataRow dr = oDsMailRuleDetails.Tables[0].NewRow();
 				dr["FOLDER_NAME"] = cmbFolder.Text.Trim().ToString();
 				dr["FROM_LOGIN"] = cmbFromUser.Text.Trim().ToString();
+				dr["CREATED_BY"] = oTools.LoginName;
 				dr["RULE_ID"] = iNewRuleId;
 				dr["FOLDER_ID"] = Convert.ToInt32(cmbFolder.SelectedValue.ToString());
 
@@ -433,7 +434,7 @@ namespace Mail
 					}
 
 					//Update Grid
-					xtlMailRuleDetails.DeleteNode(xtlMailRuleDetails.FocusedNode);
+					xtlMailRuleDetails.DeleteNode(xtlMailRuleDetails.Selection[0]);
 
 					xtlMailRuleDetails.EndCurrentEdit();
 					xtlMailRuleDetails.Refresh();

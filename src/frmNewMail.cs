@@ -222,6 +222,7 @@ namespace Mail
             oDsAttachments = roDsAttach;
             txtSubject.Text = Subject;
 
+            txtMessage.Text = sMessage.Replace("\n", "\r\n");
             sMessage = sMessage.Replace("\n", "<BR>");
 
             lambEditor.DocumentText = string.Empty;
@@ -243,8 +244,6 @@ namespace Mail
 
             System.IO.File.WriteAllText(oTools.LocalUserAppDataPath + "\\WrenchHtmlMailContent\\HtmlMailContent.html", oTools.ReplaceTags(sMessage, false, ref sErr));
             lambEditor.URI = oTools.LocalUserAppDataPath + "\\WrenchHtmlMailContent\\HtmlMailContent.html";
-
-            txtMessage.Text = sMessage.Replace("\n", "\r\n");
 
             txtMessage.ReadOnly = true;
             txtSubject.ReadOnly = true;
@@ -868,7 +867,7 @@ namespace Mail
                     goto EndSend;
                 }
 
-                oCacheManager.GetFromCache("SYS_CONFIG", ref oDsUser, ref sErr);
+                iRet = oCacheManager.GetFromCache("SYS_CONFIG", ref oDsUser, ref sErr);
 
                 if (iRet == -1)
                 {
@@ -1041,7 +1040,7 @@ namespace Mail
                 {
                     sSQL = new string[1];
                     sStatus = new string[1];
-                    sSQL[0] = "update MAIL_RECIPIENTS set mail_status = 3 where mail_id=" + iReplyForMailID;
+                    sSQL[0] = "update MAIL_RECIPIENTS set mail_status = 3 where mail_id=" + iReplyForMailID + " AND MAIL_TO = N'" + oTools.CompileSQL(oTools.LoginName) + "'";
 
                     iRet = oTools.ExecuteSQL(oTools.Native,
                         sSQL, ref sStatus, ref sErr);
@@ -1066,7 +1065,7 @@ namespace Mail
                 sErr = ex.Message;
             }
             EndSend:
-            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
+            System.Windows.Forms.Cursor.Current = Cursors.Default;
             if (sErr != "")
             {
 
@@ -1150,9 +1149,11 @@ namespace Mail
                 #region " V8.5 "
                 if (xtlAttachments.Selection[0] != null && System.Windows.Forms.MessageBox.Show(oTools.GetMessage(MsgManager.GetMessage("M_688"), 1000064, true), oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)                  
                 {
+                    // files not yet sent all have IDOC_ID 0: once attachments are added each row has its own SL_NO
+                    string sKey = oDsAttachments.Tables[0].Columns.Contains("SL_NO") ? "SL_NO" : "IDOC_ID";
                     for (int i = 0; i < oDsAttachments.Tables[0].Rows.Count; i++)
                     {
-                        if (oDsAttachments.Tables[0].Rows[i]["IDOC_ID"].ToString() == xtlAttachments.Selection[0]["IDOC_ID"].ToString())
+                        if (oDsAttachments.Tables[0].Rows[i][sKey].ToString() == xtlAttachments.Selection[0][sKey].ToString())
                         {
                             oDsAttachments.Tables[0].Rows[i].Delete();
                             oDsAttachments.AcceptChanges();
@@ -1669,7 +1670,7 @@ namespace Mail
                             oFileRow = null;
                             oFileRow = oDsFileTypes.Tables["FILE_TYPES"].NewRow();
                             oFileRow["PATH"] = oFileDialog.FileNames[iFile];
-                            oFileRow["FILE_TYPE"] = oFileDialog.FileNames[iFile].Substring(oFileDialog.FileNames[iFile].LastIndexOf('.')).ToUpper();
+                            oFileRow["FILE_TYPE"] = Path.GetExtension(oFileDialog.FileNames[iFile]).ToUpper();
                             oDsFileTypes.Tables["FILE_TYPES"].Rows.Add(oFileRow);
                             oDsFileTypes.Tables["FILE_TYPES"].AcceptChanges();
                         }
@@ -2047,10 +2048,11 @@ namespace Mail
         {
             iWrenchDoc =1;
             iRet = -1;
+            sErr = "";
             try
             {
                 iRet = GetFileForAttachment(ref sErr);
-                if (iRet == -1)
+                if (iRet == -1 && sErr == "")
                     return;
 
             }

@@ -16,7 +16,7 @@ namespace Start
 			+ " | view MAIL_ID | display MAIL_ID | add-folder | rules | settings | notifications | my-notifications";
 
 		[STAThread]
-		static int Main(string[] args)
+		internal static int Main(string[] args)
 		{
 			string sErr = "";
 			DataSet oDs = null;
@@ -44,12 +44,20 @@ namespace Start
 					break;
 				case "compose-to":
 					oDs = null;
-					oTools.GetData(oTools.Native, new string[] { "*,SELECT LOGIN_NAME, USER_NAME, 'O' AS ROW_STATUS FROM USER_MSTR WHERE LOGIN_NAME IN (N'" + string.Join("',N'", Array.ConvertAll(sArgs, oTools.CompileSQL)) + "')" }, ref oDs, ref sErr);
+					if (oTools.GetData(oTools.Native, new string[] { "*,SELECT LOGIN_NAME, USER_NAME, 'O' AS ROW_STATUS FROM USER_MSTR WHERE LOGIN_NAME IN (N'" + string.Join("',N'", Array.ConvertAll(sArgs, oTools.CompileSQL)) + "')" }, ref oDs, ref sErr) < 0)
+					{
+						Console.Error.WriteLine(sErr);
+						return 1;
+					}
 					ShowAndDispose(new frmNewMail(ref oTools, "", "", oDs));
 					break;
 				case "compose-documents":
 					oDs = null;
-					oTools.GetData(oTools.Native, new string[] { "*,SELECT IDOC_ID, INT_REV_NO AS REV_NO FROM DOC_INFO WHERE IDOC_ID IN (" + string.Join(",", Array.ConvertAll(sArgs, int.Parse)) + ")" }, ref oDs, ref sErr);
+					if (oTools.GetData(oTools.Native, new string[] { "*,SELECT IDOC_ID, INT_REV_NO AS REV_NO FROM DOC_INFO WHERE IDOC_ID IN (" + string.Join(",", Array.ConvertAll(sArgs, int.Parse)) + ")" }, ref oDs, ref sErr) < 0)
+					{
+						Console.Error.WriteLine(sErr);
+						return 1;
+					}
 					using (frmInternalMail oInternal = new frmInternalMail(ref oTools))
 						oInternal.UpdateDocDetailsForAttachments(ref oDs, ref sErr);
 					ShowAndDispose(new frmNewMail(ref oTools, oDs, "", ""));
@@ -82,7 +90,11 @@ namespace Start
 				case "notifications":
 				case "my-notifications":
 					oDs = null;
-					oTools.GetData(oTools.Native, new string[] { "*,SELECT ALLOW_INTERNAL_MAIL, ALLOW_EXTERNAL_MAIL, ALLOW_SMS FROM CONFIG_MAIL WHERE ID = 1" }, ref oDs, ref sErr);
+					if (oTools.GetData(oTools.Native, new string[] { "*,SELECT ALLOW_INTERNAL_MAIL, ALLOW_EXTERNAL_MAIL, ALLOW_SMS FROM CONFIG_MAIL WHERE ID = 1" }, ref oDs, ref sErr) < 0 || oDs.Tables[0].Rows.Count == 0)
+					{
+						Console.Error.WriteLine("No mail configuration " + sErr);
+						return 1;
+					}
 					DataRow oRow = oDs.Tables[0].Rows[0];
 					bool bMine = args[2] == "my-notifications";
 					frmExternalMailConfigure oNotify = new frmExternalMailConfigure(ref oTools, Flag(oRow[0]), Flag(oRow[1]), Flag(oRow[2]), bMine ? 1 : 0, bMine ? 0 : 1);

@@ -154,8 +154,18 @@ namespace Tests
 			Assert.Equal(2, Listed(oForm, "IDOC_ID").Length);
 			Ui.Click(oForm, "deleteAttachmentToolStripMenuItem", null, DialogResult.Yes);
 			Assert.Equal(new[] { "3" }, Listed(oForm, "IDOC_ID"));
+
+			// of two files not yet sent, only the chosen one goes
+			foreach (string sName in new[] { "a.txt", "b.txt" })
+			{
+				File.WriteAllText(Path.Combine(sDir, sName), sName);
+				Assert.Empty(Ui.Click(oForm, "fileToolStripMenuItem", ChooseFile(Path.Combine(sDir, sName))));
+			}
+			Select(oForm, "b.txt");
+			Ui.Click(oForm, "deleteAttachmentToolStripMenuItem", null, DialogResult.Yes);
+			Assert.Equal(new[] { "Valve drawing (specter file)", "a.txt" }, Listed(oForm, "DOC_DESCRIPTION"));
 			Send(oForm);
-			Assert.Equal(new[] { 3 }, SentAttachments());
+			Assert.Equal(new[] { 3, 5 }, SentAttachments());
 		}
 
 		[Fact]

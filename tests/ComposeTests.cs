@@ -76,6 +76,11 @@ namespace Tests
 			Assert.False(oForm.IsDisposed);
 			Assert.Equal(1L, Db.Scalar("SELECT count(*) FROM MAIL_BOX"));
 			oForm.Close();
+
+			// an error string left from before does not refuse valid recipients
+			DataSet oDsTo = null;
+			string sErr = "earlier";
+			Assert.Equal(1, new Utilities.MailTools(ref oTools).ValidateLoginAndMailId(ref oDsTo, "bob", "", "", true, true, ref sErr));
 		}
 
 		[Fact]

@@ -72,10 +72,14 @@ namespace Tests
 			Assert.Equal(new[] { "User is already assigned to a folder." }, Ui.Run(() => btnAdd.PerformClick()));
 			Assert.Equal(3L, Db.Scalar("SELECT count(*) FROM MAIL_RULES"));
 
+			// both rows selected, the second focused: the first selected leaves the list and the table
+			DataGridView oGrid = (DataGridView)xtlRules.Controls[0];
+			oGrid.CurrentCell = oGrid.Rows[1].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+			oGrid.Rows[0].Selected = true;
 			var oTexts = Ui.Run(() => Ui.Find<Button>(oForm, "btnRemove").PerformClick(), DialogResult.Yes);
 			Assert.StartsWith(WMsg.MsgManager.GetMessage("M_229"), oTexts.Single());
-			Assert.Equal(1, xtlRules.Nodes.Count);
-			Assert.Equal(2L, Db.Scalar("SELECT count(*) FROM MAIL_RULES"));
+			Assert.Equal(new[] { "bob" }, xtlRules.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(n => n["FROM_LOGIN"].ToString()));
+			Assert.Equal("bob", Db.Scalar("SELECT FROM_LOGIN FROM MAIL_RULES WHERE CREATED_BY = 'alice'"));
 			oForm.Close();
 		}
 	}

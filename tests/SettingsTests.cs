@@ -78,12 +78,14 @@ namespace Tests
 		{
 			Shared.Tools oTools = Db.Reset("admin");
 			Db.Exec("UPDATE SYS_CONFIG SET DOC_REV_MAIL_MESSAGE = 'Document <DOC_NO> was revised.';" +
-				"UPDATE CONFIG_MAIL SET FONT = 'DejaVu Sans', FONT_STYLE = 'Regular', FONT_SIZE = '9', AUTO_MAIL_DEL_DAYS = 30");
-			frmMailSettings oForm = OpenSettings(oTools);
+				"UPDATE CONFIG_MAIL SET FONT = 'DejaVu Sans', FONT_STYLE = 'Regular', FONT_SIZE = '9', AUTO_MAIL_DEL_DAYS = 30, EXT_MAIL_EXPIRY_DAYS = NULL");
+			frmMailSettings oForm = null;
+			Assert.Empty(Ui.Run(() => oForm = OpenSettings(oTools)));
 			string[] sFont = new[] { "txtFontName", "txtFontStyle", "txtFontSize" };
 			Assert.Equal("Document <DOC_NO> was revised.", Ui.Find<TextBox>(oForm, "txtMailOnDocumentRevision").Text);
 			Assert.Equal(new[] { "DejaVu Sans", "Regular", "9" }, Texts(oForm, sFont));
 			Assert.Equal(30m, Ui.Find<NumericUpDown>(oForm, "nuDeleteMails").Value);
+			Assert.Equal(1m, Ui.Find<NumericUpDown>(oForm, "nuExtMailExpiryDays").Value);
 			CheckBox chkInternal = Ui.Find<CheckBox>(oForm, "chkAllowInternalMail"), chkExternal = Ui.Find<CheckBox>(oForm, "chkAllowExternalMail"),
 				chkSms = Ui.Find<CheckBox>(oForm, "chkAllowSMS");
 			Button btnConfigure = Ui.Find<Button>(oForm, "btnConfigExternal");
@@ -189,16 +191,25 @@ namespace Tests
 			Assert.Equal(new object[] { 0, 0, 0 }, Row(xtl, 10, sCells));
 			Click(xtl, "tcSendMail", RowOf(xtl, 10));
 			Assert.Equal(new object[] { 1, 1, 0 }, Row(xtl, 10, sCells));
+			Click(xtl, "tcApplyPrefix", RowOf(xtl, 10));
 			Ui.Find<TextBox>(oForm, "txtPrefix").Text = "DMS :";
 			Assert.Empty(Ui.Run(() => Ui.Find<Button>(oForm, "btnApply").PerformClick()));
-			string sStored = "SELECT OPERATION_ID, MODULE_ID, ENABLE_INT_MAIL, ENABLE_EXT_MAIL, IMMEDIATE_EXT_MAIL_REQD, ENABLE_SMS FROM MAIL_SETTINGS_SYS ORDER BY 1";
-			Assert.Equal(new[] { "10 2 1 1 0 2", "11 2 2 2 2 2" }, Db.Query(sStored).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+			string sStored = "SELECT OPERATION_ID, MODULE_ID, ENABLE_INT_MAIL, ENABLE_EXT_MAIL, IMMEDIATE_EXT_MAIL_REQD, ENABLE_SMS, ENABLE_SUBJECT_PREFIX FROM MAIL_SETTINGS_SYS ORDER BY 1";
+			Assert.Equal(new[] { "10 2 1 1 0 2 1", "11 2 2 2 2 2 2" }, Db.Query(sStored).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
 			Assert.Equal("DMS :", Db.Scalar("SELECT SUBJECT_PREFIX FROM CONFIG_MAIL"));
+
+			// the settings are not stored: OK says so and keeps the window, and the prefix stays as it was
+			Db.Exec("ALTER TABLE MAIL_SETTINGS_USR RENAME TO MSU");
+			Ui.Find<TextBox>(oForm, "txtPrefix").Text = "X :";
+			Assert.Contains("mail_settings_usr", Ui.Run(() => Ui.Find<Button>(oForm, "btnOk").PerformClick()).Single());
+			Assert.True(oForm.Visible);
+			Assert.Equal("DMS :", Db.Scalar("SELECT SUBJECT_PREFIX FROM CONFIG_MAIL"));
+			Db.Exec("ALTER TABLE MSU RENAME TO MAIL_SETTINGS_USR");
 
 			Click(xtl, "tcSendMail", RowOf(xtl, 10));
 			Assert.Empty(Ui.Run(() => Ui.Find<Button>(oForm, "btnOk").PerformClick()));
 			Assert.False(oForm.Visible);
-			Assert.Equal(new[] { "10 2 1 2 0 2", "11 2 2 2 2 2" }, Db.Query(sStored).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+			Assert.Equal(new[] { "10 2 1 2 0 2 1", "11 2 2 2 2 2 2" }, Db.Query(sStored).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
 
 			// a login that is not an admin sees them read-only
 			Shared.Tools oAlice = new Shared.Tools("alice");
@@ -209,6 +220,10 @@ namespace Tests
 			Assert.Equal(new object[] { 1, 2, 0 }, Row(xtl, 10, sCells));
 			Assert.False(Ui.Find<Button>(oForm, "btnApply").Enabled || Ui.Find<Button>(oForm, "btnOk").Enabled);
 			oForm.Close();
+
+			// the start without a mail configuration says so and opens nothing
+			Db.Exec("DELETE FROM CONFIG_MAIL");
+			Assert.Equal(1, Start.Program.Main(new[] { "--login", "admin", "notifications" }));
 		}
 
 		[Fact]

@@ -86,7 +86,7 @@ namespace Tests
 			Assert.Contains("----- Original message -----\nFrom: admin\n", oReply[2].ToString());
 			Assert.EndsWith("\nHello Alice,\nplease review the attached specification.\nRegards", oReply[2].ToString());
 			Assert.Equal("admin,0,0,1,0", Db.Recipients(2));
-			Assert.Equal("alice,0,3,1,0 bob,1,3,1,0", Db.Recipients(1));
+			Assert.Equal("alice,0,3,1,0 bob,1,0,1,0", Db.Recipients(1));
 
 			// bob replies to all: alice, the other recipient, is in CC; bob himself is not
 			Shared.Tools oBob = new Shared.Tools("bob");
@@ -106,6 +106,7 @@ namespace Tests
 
 			Assert.Equal(new[] { "admin;", "bob;", "Pump specification" }, new[] { "txtTo", "txtCC", "txtSubject" }.Select(s => Ui.Find<TextBox>(oForm, s).Text));
 			Assert.True(Ui.Find<TextBox>(oForm, "txtSubject").ReadOnly);
+			Assert.Equal("Hello Alice,\r\nplease review the attached specification.\r\nRegards", Ui.Find<TextBox>(oForm, "txtMessage").Text);
 			Assert.StartsWith("Hello Alice,<BR>please review", Ui.Find<WrenchEditorControl.LAMBEditor>(oForm, "lambEditor").DocumentText);
 			Assert.False(Ui.Find<ToolStripButton>(oForm, "tsbtnSend").Visible);
 			Assert.False(Ui.Find<ToolStripButton>(oForm, "tsbtnAttach").Visible);

@@ -74,6 +74,7 @@ namespace Utilities
 			DataSet oDsConfig = null;
 			string sUnknown = "";
 			string sExternal = "";
+			rsErr = "";
 			try
 			{
 				if (new CacheManager(ref oTools).GetFromCache("USER_MASTER", ref oDsUsers, ref rsErr) < 0)
