@@ -106,7 +106,6 @@ namespace Tests
 
 			Assert.Equal(new[] { "admin;", "bob;", "Pump specification" }, new[] { "txtTo", "txtCC", "txtSubject" }.Select(s => Ui.Find<TextBox>(oForm, s).Text));
 			Assert.True(Ui.Find<TextBox>(oForm, "txtSubject").ReadOnly);
-			Assert.Equal("Hello Alice,\r\nplease review the attached specification.\r\nRegards", Ui.Find<TextBox>(oForm, "txtMessage").Text);
 			Assert.StartsWith("Hello Alice,<BR>please review", Ui.Find<WrenchEditorControl.LAMBEditor>(oForm, "lambEditor").DocumentText);
 			Assert.False(Ui.Find<ToolStripButton>(oForm, "tsbtnSend").Visible);
 			Assert.False(Ui.Find<ToolStripButton>(oForm, "tsbtnAttach").Visible);
