@@ -31,7 +31,7 @@ namespace Mail
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit repiCHKSendSMS;
         private DevExpress.XtraTreeList.Columns.TreeListColumn tc_sysIntrSendMail;
         private DevExpress.XtraTreeList.Columns.TreeListColumn tc_sysExtMail;
-        private DevExpress.XtraTreeList.Columns.TreeListColumn tc_sysSendMail;
+        private DevExpress.XtraTreeList.Columns.TreeListColumn tc_sysSendSMS;
         private DevExpress.XtraTreeList.Columns.TreeListColumn tcApplyPrefix;
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit rpiCHKApplyPrefix;
         private DevExpress.XtraTreeList.Columns.TreeListColumn tc_sysApplyPrefix;
@@ -74,7 +74,7 @@ namespace Mail
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void frmMailSettings_Load(object sender, System.EventArgs e)
+        private void frmExternalMailConfigure_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -255,10 +255,7 @@ namespace Mail
         {
             int iRetVal = -1;
             string[] sSQL = new string[1];
-            string[] sStrSecLinks = new string[xtlActionPoint.Nodes.Count * 2];
-            string[] sSecLinkTypes = new string[xtlActionPoint.Nodes.Count * 2];
-            DataSet dsTemp = null;
-            int iSecLinkCount = 0;
+            string[] sStatus = null;
             string sMsg = string.Empty;
             List<string> lstQuerys = new List<string>();
             try
@@ -291,11 +288,11 @@ namespace Mail
                         lstQuerys.Add(sSQLUsr);
                     }
                 }
-                iRetVal = oTools.ExecuteSQL(oTools.Native, lstQuerys.ToArray(), ref sSecLinkTypes, ref sMsg);
+                iRetVal = oTools.ExecuteSQL(oTools.Native, lstQuerys.ToArray(), ref sStatus, ref sMsg);
                 if (iRetVal != 1)
                     throw (new Exception(sMsg));
                 sSQL[0] = string.Format(" UPDATE CONFIG_MAIL SET SUBJECT_PREFIX=N'{0}' WHERE ID=1", txtPrefix.Text.Replace("'", "''"));
-                iRetVal = oTools.ExecuteSQL(oTools.Native, sSQL, ref sSecLinkTypes, ref sMsg);
+                iRetVal = oTools.ExecuteSQL(oTools.Native, sSQL, ref sStatus, ref sMsg);
                 if (iRetVal != 1)
                     throw (new Exception(sMsg));
                 return iRetVal;
@@ -345,7 +342,6 @@ namespace Mail
                     xtlActionPoint.PostEditor();
                     if (xtlActionPoint.Selection.Count > 0)
                     {
-                        int iOpID = Convert.ToInt32(xtlActionPoint.Selection[0]["OPERATION_ID"].ToString());
                         if (Convert.ToInt32(xtlActionPoint.Selection[0]["SEND_MAIL"].ToString()) == (int)ActionOn.Enable || Convert.ToInt32(xtlActionPoint.Selection[0]["SEND_MAIL"].ToString()) == (int)ActionOn.Required)
                         {
                             if (Convert.ToInt32(xtlActionPoint.Selection[0]["SEND_INTR_MAIL"].ToString()) == (int)ActionOn.Disable)
@@ -390,7 +386,6 @@ namespace Mail
                     xtlActionPoint.PostEditor();
                     if (xtlActionPoint.Selection.Count > 0)
                     {
-                        int iOpID = Convert.ToInt32(xtlActionPoint.Selection[0]["OPERATION_ID"].ToString());
                         if (Convert.ToInt32(xtlActionPoint.Selection[0]["SEND_INTR_MAIL"].ToString()) == (int)ActionOn.Disable)
                         {
 
@@ -424,7 +419,6 @@ namespace Mail
                     xtlActionPoint.PostEditor();
                     if (xtlActionPoint.Selection.Count > 0)
                     {
-                        int iOpID = Convert.ToInt32(xtlActionPoint.Selection[0]["OPERATION_ID"].ToString());
                         if (Convert.ToInt32(xtlActionPoint.Selection[0]["IMMEDIATE_EXT_MAIL_REQD"].ToString()) == (int)ActionOn.Enable || Convert.ToInt32(xtlActionPoint.Selection[0]["IMMEDIATE_EXT_MAIL_REQD"].ToString()) == (int)ActionOn.Required)
                         {
                             if (Convert.ToInt32(xtlActionPoint.Selection[0]["SEND_MAIL"].ToString()) == (int)ActionOn.Disable)
@@ -466,12 +460,12 @@ namespace Mail
             {
                 if (xtlActionPoint.Selection.Count > 0)
                 {
-                    int sIntMail= Convert.ToInt32(xtlActionPoint.Selection[0]["SYS_ENABLE_INT_MAIL"].ToString());
-                    int sExtMail=Convert.ToInt32(xtlActionPoint.Selection[0]["SYS_ENABLE_EXT_MAIL"].ToString());
-                    int sSMS=Convert.ToInt32(xtlActionPoint.Selection[0]["SYS_ENABLE_SMS"].ToString());
+                    int iIntMail= Convert.ToInt32(xtlActionPoint.Selection[0]["SYS_ENABLE_INT_MAIL"].ToString());
+                    int iExtMail=Convert.ToInt32(xtlActionPoint.Selection[0]["SYS_ENABLE_EXT_MAIL"].ToString());
+                    int iSMS=Convert.ToInt32(xtlActionPoint.Selection[0]["SYS_ENABLE_SMS"].ToString());
                     if (iENABLE_INT_MAIL == (int)ActionOn.Enable)
                     {
-                        if (sIntMail == (int)ActionOn.Disable)
+                        if (iIntMail == (int)ActionOn.Disable)
                         {
                             tcIntrSendMail.OptionsColumn.AllowEdit = false;
                             tcIntrSendMail.OptionsColumn.ReadOnly = true;
@@ -484,7 +478,7 @@ namespace Mail
                     }
                     if (iENABLE_EXT_MAIL == (int)ActionOn.Enable)
                     {
-                        if (sExtMail == (int)ActionOn.Disable)
+                        if (iExtMail == (int)ActionOn.Disable)
                         {
                             tcSendMail.OptionsColumn.AllowEdit = false;
                             tcSendMail.OptionsColumn.ReadOnly = true;
@@ -497,7 +491,7 @@ namespace Mail
                     }
                     if (iENABLE_SMS == (int)ActionOn.Enable)
                     {
-                        if (sSMS == (int)ActionOn.Disable)
+                        if (iSMS == (int)ActionOn.Disable)
                         {
                             tcSendSMS.OptionsColumn.AllowEdit = false;
                             tcSendSMS.OptionsColumn.ReadOnly = true;
@@ -526,14 +520,14 @@ namespace Mail
             {
                 if (xtlActionPoint.Selection.Count > 0)
                 {
-                    int sIntMail = Convert.ToInt32(e.Node.GetValue("SYS_ENABLE_INT_MAIL").ToString());
-                    int sExtMail = Convert.ToInt32(e.Node.GetValue("SYS_ENABLE_EXT_MAIL").ToString());
-                    int sSMS = Convert.ToInt32(e.Node.GetValue("SYS_ENABLE_SMS").ToString());
-                    if (sIntMail == (int)ActionOn.Disable && e.Column.FieldName == "SEND_INTR_MAIL")
+                    int iIntMail = Convert.ToInt32(e.Node.GetValue("SYS_ENABLE_INT_MAIL").ToString());
+                    int iExtMail = Convert.ToInt32(e.Node.GetValue("SYS_ENABLE_EXT_MAIL").ToString());
+                    int iSMS = Convert.ToInt32(e.Node.GetValue("SYS_ENABLE_SMS").ToString());
+                    if (iIntMail == (int)ActionOn.Disable && e.Column.FieldName == "SEND_INTR_MAIL")
                         e.Appearance.BackColor = System.Drawing.Color.LightGray;
-                    if (sExtMail == (int)ActionOn.Disable && e.Column.FieldName == "SEND_MAIL")
+                    if (iExtMail == (int)ActionOn.Disable && e.Column.FieldName == "SEND_MAIL")
                         e.Appearance.BackColor = System.Drawing.Color.LightGray;
-                    if (sSMS == (int)ActionOn.Disable && e.Column.FieldName == "SEND_SMS")
+                    if (iSMS == (int)ActionOn.Disable && e.Column.FieldName == "SEND_SMS")
                         e.Appearance.BackColor = System.Drawing.Color.LightGray;
                 }
             }
@@ -594,7 +588,7 @@ namespace Mail
             this.rpiCHKApplyPrefix = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
             this.tc_sysIntrSendMail = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.tc_sysExtMail = new DevExpress.XtraTreeList.Columns.TreeListColumn();
-            this.tc_sysSendMail = new DevExpress.XtraTreeList.Columns.TreeListColumn();
+            this.tc_sysSendSMS = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.tc_sysApplyPrefix = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.label1 = new System.Windows.Forms.Label();
             this.cboModuleName = new System.Windows.Forms.ComboBox();
@@ -645,7 +639,7 @@ namespace Mail
             this.tcApplyPrefix,
             this.tc_sysIntrSendMail,
             this.tc_sysExtMail,
-            this.tc_sysSendMail,
+            this.tc_sysSendSMS,
             this.tc_sysApplyPrefix});
             resources.ApplyResources(this.xtlActionPoint, "xtlActionPoint");
             this.xtlActionPoint.Name = "xtlActionPoint";
@@ -786,11 +780,11 @@ namespace Mail
             this.tc_sysExtMail.FieldName = "SYS_ENABLE_EXT_MAIL";
             this.tc_sysExtMail.Name = "tc_sysExtMail";
             // 
-            // tc_sysSendMail
+            // tc_sysSendSMS
             // 
-            resources.ApplyResources(this.tc_sysSendMail, "tc_sysSendMail");
-            this.tc_sysSendMail.FieldName = "SYS_ENABLE_SMS";
-            this.tc_sysSendMail.Name = "tc_sysSendMail";
+            resources.ApplyResources(this.tc_sysSendSMS, "tc_sysSendSMS");
+            this.tc_sysSendSMS.FieldName = "SYS_ENABLE_SMS";
+            this.tc_sysSendSMS.Name = "tc_sysSendSMS";
             // 
             // tc_sysApplyPrefix
             // 
@@ -852,7 +846,7 @@ namespace Mail
             this.MinimizeBox = false;
             this.Name = "frmExternalMailConfigure";
             this.ShowInTaskbar = false;
-            this.Load += new System.EventHandler(this.frmMailSettings_Load);
+            this.Load += new System.EventHandler(this.frmExternalMailConfigure_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.xtlActionPoint)).EndInit();
