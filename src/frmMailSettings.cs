@@ -25,17 +25,16 @@ namespace Mail
 
         private void ShowControlSettings()
         {
-            int iContextID = -1;
+            int iRet = -1;
             string sErr = "";
             //Fill the Combo boxes for the database 
-            string[] arSQLQueries = new string[1];
             System.Collections.Generic.List<string> loSQLs = new System.Collections.Generic.List<string>();
             DataSet DsData = new DataSet();
             // Font Settings
             string lsFont = string.Empty;
             string lsFontStyle = string.Empty;
             string lsFontSize = string.Empty;
-            int iTransDocAsFileName = -1;
+            int iShowAddUiOutlook = -1;
             try
             {
                 chkAllowExternalMail.CheckedChanged -= new System.EventHandler(this.chkAllowExternalMail_CheckedChanged);
@@ -43,8 +42,8 @@ namespace Mail
                 // Retrieving the records from the WS SetUp Table
                 loSQLs.Add(@"*, SELECT ALLOW_INTERNAL_MAIL,ALLOW_EXTERNAL_MAIL,ALLOW_SMS,SEND_MAIL_THROUGH_OUTLOOK,AUTO_MAIL_DEL_DAYS,EXT_MAIL_EXPIRY_DAYS,ISNULL(TRANS_DOCNO_FILENAME,0) TRANS_DOCNO_FILENAME,FONT,FONT_SIZE,FONT_STYLE,SHOW_ADD_UI_OUTLOOK  FROM CONFIG_MAIL");
                 loSQLs.Add("*,SELECT DOC_REV_MAIL_MESSAGE FROM SYS_CONFIG");
-                iContextID = oTools.GetData(oTools.Native, loSQLs.ToArray(), ref DsData, ref sErr);
-                if (iContextID != 1)
+                iRet = oTools.GetData(oTools.Native, loSQLs.ToArray(), ref DsData, ref sErr);
+                if (iRet != 1)
                 {
                     MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
@@ -191,8 +190,8 @@ namespace Mail
 
                 if (DsData.Tables[0].Columns.Contains("SHOW_ADD_UI_OUTLOOK"))
                 {
-                    Int32.TryParse(DsData.Tables[0].Rows[0]["SHOW_ADD_UI_OUTLOOK"].ToString(), out iTransDocAsFileName);
-                    if (iTransDocAsFileName == 1)
+                    Int32.TryParse(DsData.Tables[0].Rows[0]["SHOW_ADD_UI_OUTLOOK"].ToString(), out iShowAddUiOutlook);
+                    if (iShowAddUiOutlook == 1)
                     {
                         chkShowAddUiMails.Checked = true;
                     }
@@ -226,7 +225,7 @@ namespace Mail
 
         public int GetQueryForExecution(ref System.Collections.ArrayList roArLstSQL, ref System.String rsErr)
         {
-            int iContextID = -1;
+            int iRet = -1;
             int iMailDelDays = 0;
             int iExtMailExpiryDays = 0;
             string sFont=string.Empty;
@@ -304,7 +303,7 @@ namespace Mail
                 roArLstSQL.Add(sTempSQL);
 
                 // Setting the return value
-                iContextID = 1;
+                iRet = 1;
             }
 
             catch (System.Exception ex)
@@ -318,10 +317,10 @@ namespace Mail
                     // do nothing
                 }
                 rsErr = ex.Message;
-                iContextID = -1;
+                iRet = -1;
             }
 
-            return iContextID;
+            return iRet;
         }
         #endregion
 
@@ -384,8 +383,8 @@ namespace Mail
                 object oFormRef = null;
                 oWEIManager = new Shared.CWEIManager(ref this.oTools);
                 oFormRef = this;
-                string sAxX = string.Empty;
-                if (oWEIManager.Initialise(System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref oFormRef, ref sAxX) != 1)
+                string sErr = string.Empty;
+                if (oWEIManager.Initialise(System.Reflection.Assembly.GetExecutingAssembly().ManifestModule.Name, this.Name, ref oFormRef, ref sErr) != 1)
                 {
                     return;
                 }
@@ -492,10 +491,10 @@ namespace Mail
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "btnBrowseFont_Click", this.Name, "Mail");
+                    oTools.ErrorLog(ex.Message, ex.Message, "btnBrowseFont_Click", this.Name, "Mail");
                 }
                 catch { } // do nothing
             }
@@ -514,7 +513,7 @@ namespace Mail
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "btnClearFont_Click", this.Name, "Mail");
+                    oTools.ErrorLog(ex.Message, ex.Message, "btnClearFont_Click", this.Name, "Mail");
                 }
                 catch { } // do nothing
             }
