@@ -251,14 +251,14 @@ namespace Mail
             iReplyForMailID = Mailid;
 
             frmInternalMail frm = new frmInternalMail(ref oTools);
-            string sMessage1 = frm.UpdateDocDetailsForAttachments(ref oDsAttachments, ref sErr);
+            frm.UpdateDocDetailsForAttachments(ref oDsAttachments, ref sErr);
 
             string sdate = "";
             iRet = oTools.GetDate(ref sdate, ref sErr);
 
 
             sSQL = new string[1];//to change the status to read after viewing the mail
-            sSQL[0] = "UPDATE MAIL_RECIPIENTS SET MAIL_STATUS = " + 1 + ", DATE_READ =  N'" + EscapeSql(sdate) + "' WHERE (MAIL_ID =" + Mailid + " ) and  (MAIL_TO = N'" + EscapeSql(oTools.LoginName) + "')";
+            sSQL[0] = "UPDATE MAIL_RECIPIENTS SET MAIL_STATUS = " + 1 + ", DATE_READ =  N'" + oTools.CompileSQL(sdate) + "' WHERE (MAIL_ID =" + Mailid + " ) and  (MAIL_TO = N'" + oTools.CompileSQL(oTools.LoginName) + "')";
 
             iRet = oTools.ExecuteSQL(oTools.Native, sSQL, ref sStatus, ref sErr);
             if (iRet < 0)
@@ -437,8 +437,6 @@ namespace Mail
 
                 if (oDsTo != null && oDsTo.Tables.Count > 0 && oDsTo.Tables[0].Rows.Count > 0)
                 {
-                    string strTo = "";
-
                     txtTo.Text = "";
 
                     for (int i = 0; i < oDsTo.Tables[0].Rows.Count; i++)
@@ -524,7 +522,6 @@ namespace Mail
             DataRow oRow;
             string sNoneUser = string.Empty;
             oCacheManager = new CacheManager(ref oTools);
-            oDsToCopy = new DataSet();
             oDsToCopy = oDsTo.Copy();
             iRet = -1;
             try
@@ -602,8 +599,8 @@ namespace Mail
                     if (oDsTo.Tables.Count == 2)
                     {
                         DataTable dtTemp = oDsTo.Tables[1].Copy();
-                        oDsTo.Tables.Remove((DataTable)oDsTo.Tables[0]);
-                        oDsTo.Tables.Remove((DataTable)oDsTo.Tables[0]);
+                        oDsTo.Tables.Remove(oDsTo.Tables[0]);
+                        oDsTo.Tables.Remove(oDsTo.Tables[0]);
                         oDsTo.AcceptChanges();
                         oDsTo.Tables.Add(dt);
                         oDsTo.Tables.Add(dtTemp);
@@ -823,9 +820,8 @@ namespace Mail
         private void tsbtnSend_Click(object sender, System.EventArgs e)
         {
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-            System.Data.DataSet oDsSec = new DataSet();
-            string txtEmailMsg = "";
-            int iPriority = 0;
+            System.Data.DataSet oDsUsers = new DataSet();
+            string sEmailMsg = "";
             iRet = -1;
             sErr = "";
             try
@@ -854,12 +850,11 @@ namespace Mail
                 #endregion
 
 
-                System.Data.DataSet oDsUser = new DataSet();
-                System.Data.DataSet oDsCfg = new DataSet();
+                System.Data.DataSet oDsSysConfig = new DataSet();
 
                 CacheManager oCacheManager = new CacheManager(ref oTools);
 
-                iRet = oCacheManager.GetFromCache("USER_MASTER", ref oDsSec, ref sErr);
+                iRet = oCacheManager.GetFromCache("USER_MASTER", ref oDsUsers, ref sErr);
 
                 if (iRet == -1)
                 {
@@ -867,7 +862,7 @@ namespace Mail
                     goto EndSend;
                 }
 
-                iRet = oCacheManager.GetFromCache("SYS_CONFIG", ref oDsUser, ref sErr);
+                iRet = oCacheManager.GetFromCache("SYS_CONFIG", ref oDsSysConfig, ref sErr);
 
                 if (iRet == -1)
                 {
@@ -882,10 +877,10 @@ namespace Mail
                 if (oMailTools.ValidateLoginAndMailId(ref oDsTo, txtTo.Text, txtCC.Text, "", true, true, ref sErr) == -1)
                     throw new Exception(sErr);
 
-                txtEmailMsg = txtMessage.Text.ToString();
+                sEmailMsg = txtMessage.Text.ToString();
 
 
-                txtEmailMsg = oTools.ReplaceTags(lambEditor.DocumentText.Trim(),true, ref sErr);
+                sEmailMsg = oTools.ReplaceTags(lambEditor.DocumentText.Trim(),true, ref sErr);
                 if (oDsAttachments != null && oDsAttachments.Tables.Count > 0 && oDsAttachments.
                    Tables[0].Rows.Count > 0 && oDsAttachments.Tables[0].Columns.Contains("WRENCH_DOC"))
                 {
@@ -900,7 +895,6 @@ namespace Mail
                             {
                                 if (dr["FILE_PATH"].ToString().Length > 0)
                                 {
-                                    string[] sFile = new string[1];
                                     string sFilePath = dr["FILE_PATH"].ToString();
                                     iRet = oDm.Add_File(ref iIdoc, sFilePath, ref sErr, Shared.NucleusEnumerators.Document.DocumentType.DOCUMENT_FILE);
                                     if (iRet == (int)Constants.FunctionReturn.SUCCESS)
@@ -935,9 +929,9 @@ namespace Mail
 
                     #region Check Mail Setting
                     string sLoginNames = "";
-                    string sPriveledgedUsers = "";
+                    string sDisabledUsers = "";
                     foreach (DataRow dRow in oDsTo.Tables[0].Rows)
-                        sLoginNames = sLoginNames.Length == 0 ? "'" + EscapeSql(dRow["LOGIN_NAME"].ToString()) + "'" : sLoginNames + ",'" + EscapeSql(dRow["LOGIN_NAME"].ToString()) + "'";
+                        sLoginNames = sLoginNames.Length == 0 ? "'" + oTools.CompileSQL(dRow["LOGIN_NAME"].ToString()) + "'" : sLoginNames + ",'" + oTools.CompileSQL(dRow["LOGIN_NAME"].ToString()) + "'";
                     string[] sSQLSettings = new string[1];
                     sSQLSettings[0] = @"*,SELECT LOGIN_NAME, ENABLE_INT_MAIL, ENABLE_EXT_MAIL FROM MAIL_SETTINGS_USR 
                                 WHERE LOGIN_NAME IN (" + sLoginNames + ") AND OPERATION_ID = 3";
@@ -949,8 +943,8 @@ namespace Mail
                         if (oDrs != null && oDrs.Length > 0)
                         {
                             for (int iRow = 0; iRow < oDrs.Length; iRow++)
-                                sPriveledgedUsers = sPriveledgedUsers.Length == 0 ? oDrs[iRow]["LOGIN_NAME"].ToString() : sPriveledgedUsers + ", " + oDrs[iRow]["LOGIN_NAME"].ToString();
-                            MessageBox.Show(MsgManager.GetMessage("M_1615") + sPriveledgedUsers + "\nsince internal mail is disabled for recipient(s).", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                sDisabledUsers = sDisabledUsers.Length == 0 ? oDrs[iRow]["LOGIN_NAME"].ToString() : sDisabledUsers + ", " + oDrs[iRow]["LOGIN_NAME"].ToString();
+                            MessageBox.Show(MsgManager.GetMessage("M_1615") + sDisabledUsers + "\nsince internal mail is disabled for recipient(s).", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             if (oDrs.Length == oDsTo.Tables[0].Rows.Count)
                                 return;
                         }
@@ -966,7 +960,7 @@ namespace Mail
                             oDsTo.Tables[0].Rows.Remove(oDr);
                         }
                         oDsTo.AcceptChanges();
-                        iRet = oMailTools.SendMail(oTools.LoginName, oDsTo, txtSubject.Text.ToString(), txtEmailMsg, oDsAttachments, iMailPriority,
+                        iRet = oMailTools.SendMail(oTools.LoginName, oDsTo, txtSubject.Text.ToString(), sEmailMsg, oDsAttachments, iMailPriority,
                             Shared.NucleusEnumerators.Nucleus_Objects.MAIL.ToString(), 0, Shared.Enumerators.Mail.ExternalMailList.INTERNAL, ref sErr);
                         if (iRet == 1)
                         {
@@ -990,11 +984,11 @@ namespace Mail
                         if (iFromMom == 1)
                         {
 
-                            iRet = oMailTools.SendMail(oTools.LoginName, oDsTo, txtSubject.Text.ToString(), txtEmailMsg, oDsAttachments, iMailPriority,
+                            iRet = oMailTools.SendMail(oTools.LoginName, oDsTo, txtSubject.Text.ToString(), sEmailMsg, oDsAttachments, iMailPriority,
                                    Shared.NucleusEnumerators.Nucleus_Objects.MOM.ToString(), iMomId, Shared.Enumerators.Mail.ExternalMailList.MOM, ref sErr);
                         }
                         else
-                           iRet = oMailTools.SendMail(oTools.LoginName, oDsTo, txtSubject.Text.ToString(), txtEmailMsg, oDsAttachments, iMailPriority,
+                           iRet = oMailTools.SendMail(oTools.LoginName, oDsTo, txtSubject.Text.ToString(), sEmailMsg, oDsAttachments, iMailPriority,
                             Shared.NucleusEnumerators.Nucleus_Objects.MAIL.ToString(), 0, Shared.Enumerators.Mail.ExternalMailList.INTERNAL, ref sErr);
                         if (iRet == 1)
                         {
@@ -1220,13 +1214,6 @@ namespace Mail
         #endregion
 
         #region "Helper Functions"
-        #region " Escape SQL "
-        private static string EscapeSql(string sValue)
-        {
-            return sValue == null ? sValue : sValue.Replace("'", "''");
-        }
-        #endregion
-
         #region " Update Datasets "
         private void UpdateDatasets()
         {
@@ -1342,7 +1329,7 @@ namespace Mail
             iRet = -1;
             Utilities.DocumentTools oDm;
             
-            string f = "";
+            string sFileType = "";
             try
             {
                 if (oDsAttachments.Tables.Count == 0)
@@ -1400,7 +1387,7 @@ namespace Mail
                     oDcol.DataType = System.Type.GetType("System.Int32");
                     oDsAttachments.Tables[0].Columns.Add(oDcol);
                     oDsAttachments.AcceptChanges();
-                    iSlNo =(int) Constants.FunctionReturn.SUCCESS;
+                    iSlNo = 1;
                     foreach (DataRow dr in oDsAttachments.Tables[0].Rows)
                     {
 
@@ -1426,9 +1413,7 @@ namespace Mail
                     oDsAttachments.AcceptChanges();
                 }
                 #endregion
-                DataColumn[] dct = new DataColumn[1];
-                dct = oDsAttachments.Tables[0].PrimaryKey;
-                if (dct.Length == 0)
+                if (oDsAttachments.Tables[0].PrimaryKey.Length == 0)
                 {
                     oDsAttachments.Tables[0].PrimaryKey = new DataColumn[] { oDsAttachments.Tables[0].Columns["SL_NO"] };
                 }
@@ -1479,8 +1464,8 @@ namespace Mail
                             oDcol.DataType = System.Type.GetType("System.String");
                             oDsDocuments.Tables[0].Columns.Add(oDcol);
                             oDsDocuments.AcceptChanges();
-                            CacheManager oChe = new CacheManager(ref oTools);
-                            iRet = oChe.GetFromCache("MAIL_FILEATTACHTYPE", ref oDsFileType, ref rsErr);
+                            CacheManager oCache = new CacheManager(ref oTools);
+                            iRet = oCache.GetFromCache("MAIL_FILEATTACHTYPE", ref oDsFileType, ref rsErr);
                             if (iRet < 0)
                             {
                                 goto End;
@@ -1489,31 +1474,29 @@ namespace Mail
                             if (oDsFileType != null && oDsFileType.Tables.Count > 0 && oDsFileType.Tables[0].Rows.Count > 0)
                             {
                                 oDm = new Utilities.DocumentTools(ref oTools);
-                                WSecurity.CSecurity oSc = new CSecurity(ref oTools);
-                                bool bPres = false;
+                                WSecurity.CSecurity oSecurity = new CSecurity(ref oTools);
+                                bool bAccess = false;
                                 int iDistriOption=0;
                                 int iSpecterDis=0;
-                                Int32 iSpecterSl = 0;
 
                                 DataSet oDsSpecterDoc = new DataSet();
                                 DataSet oDsTemp = oDsDocuments.Copy();
                                 foreach (DataRow dRow in oDsTemp.Tables[0].Rows)
                                 {
-                                    bPres = oSc.SM_CheckSecurity(
+                                    bAccess = oSecurity.SM_CheckSecurity(
                                                                 Shared.NucleusEnumerators.Nucleus_Objects.DOCUMENT
                                                                 , Convert.ToInt32(dRow["IDOC_ID"].ToString().Trim()), oTools.LoginName
                                                                 , WSecurity.CSecurity.SecurityAccess.PRINT, ref rsErr);
-                                    if (!bPres)
+                                    if (!bAccess)
                                     {
                                         iRet = (int)Constants.FunctionReturn.ERROR;
                                         goto End;
                                     }
-                                    bPres = false;
-                                    bPres = oSc.SM_CheckSecurity(
+                                    bAccess = oSecurity.SM_CheckSecurity(
                                                                 Shared.NucleusEnumerators.Nucleus_Objects.DOCUMENT
                                                                 , Convert.ToInt32(dRow["IDOC_ID"].ToString().Trim()), oTools.LoginName
                                                                 , WSecurity.CSecurity.SecurityAccess.SHARE_MONO, ref rsErr);
-                                    if (!bPres)
+                                    if (!bAccess)
                                     {
                                         iRet = (int)Constants.FunctionReturn.ERROR;
                                         goto End;
@@ -1588,8 +1571,8 @@ namespace Mail
                                     oDsDocuments.Tables[0].Rows[i]["SL_NO"] = iSlNo;
                                     oDsDocuments.Tables[0].Rows[i]["WRENCH_DOC"] = iWrenchDoc;
                                     oDsDocuments.Tables[0].Rows[i]["FILE_PATH"] = "N.A";
-                                    f = oDsDocuments.Tables[0].Rows[i]["FILE_TYPE"].ToString();
-                                    DataRow[] oRowSelect = oDsFileType.Tables[0].Select("FILETYPE='" + f + "'");
+                                    sFileType = oDsDocuments.Tables[0].Rows[i]["FILE_TYPE"].ToString();
+                                    DataRow[] oRowSelect = oDsFileType.Tables[0].Select("FILETYPE='" + sFileType + "'");
                                     if (oRowSelect.Length != 0)
                                     {
                                         oDsDocuments.Tables[0].Rows[i]["FILETYPE_ID"] =
@@ -1667,7 +1650,6 @@ namespace Mail
 
                         for (int iFile = 0; iFile < oFileDialog.FileNames.Length; iFile++)
                         {
-                            oFileRow = null;
                             oFileRow = oDsFileTypes.Tables["FILE_TYPES"].NewRow();
                             oFileRow["PATH"] = oFileDialog.FileNames[iFile];
                             oFileRow["FILE_TYPE"] = Path.GetExtension(oFileDialog.FileNames[iFile]).ToUpper();
@@ -1760,7 +1742,6 @@ namespace Mail
 
                 if (viRevNo == (int)Constants.FunctionReturn.ERROR)
                 {
-                    sSQL = null;
                     sSQL = new string[1];
                     sSQL[0] = "*, SELECT INT_REV_NO FROM DOC_INFO WHERE IDOC_ID = " + viDocID;
 
@@ -1801,9 +1782,7 @@ namespace Mail
                 }
 
                 #region CHECK WHETHER THE DOCUMENT EXISTS OR NOT
-                sSQL = null;
                 sSQL = new string[2];
-                oDsCounter = null;
                 oDsCounter = new DataSet();
                 sSQL[0] = "*, SELECT COUNT(*) AS ICOUNT FROM DOC_INFO WHERE DOC_INFO.IDOC_ID = " + viDocID + " AND DOC_INFO.INT_REV_NO = " + viRevNo;
                 sSQL[1] = "*, SELECT COUNT(*) AS ICOUNT FROM DOC_INFO_REV WHERE DOC_INFO_REV.IDOC_ID = " + viDocID + " AND DOC_INFO_REV.INT_REV_NO = " + viRevNo;
@@ -1862,7 +1841,6 @@ namespace Mail
                     }
                 }
                 #endregion
-                sSQL = null;
                 sSQL = new string[2];
                 sSQL[0] = "*, SELECT DP_LEVEL_DOC.SPECTER_DISPOSITION, DP_LEVEL_DOC.DISTRIBUTION_OPTION FROM DOC_INFO INNER JOIN DP_LEVEL_DOC ON DOC_INFO.GENO_KEY = DP_LEVEL_DOC.GENO_KEY WHERE DOC_INFO.IDOC_ID = " + viDocID;
                 sSQL[1] = "*, SELECT DOC_INFO_ASSO.DOC_ID_ASSO ,DOC_INFO_ASSO.DESCRIPTION FROM DOC_INFO INNER JOIN DOC_INFO_ASSO ON DOC_INFO.IDOC_ID = DOC_INFO_ASSO.LINK_OBJECT_ID AND DOC_INFO.INT_REV_NO = DOC_INFO_ASSO.LINK_OBJECT_INT_REV_NO WHERE DOC_INFO_ASSO.ASSOCIATION_TYPE = " + (int)Enumerators.Document.ASSOCIATION_TYPE.SPECIAL_FEATURES + " AND ISNULL(DOC_INFO_ASSO.LINK_OBJECT_TYPE,0) =  N'" + 0 + "' AND DOC_INFO.IDOC_ID = " + viDocID + " AND DOC_INFO.INT_REV_NO = " + viRevNo;
