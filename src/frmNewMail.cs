@@ -94,8 +94,8 @@ namespace Mail
         private ToolStripComboBox toolStripComboBox_Priority;
         private ToolStrip tsmail;
         private ToolStripComboBox toolStripComboBox_Priority1;
-        private DevExpress.XtraTreeList.Columns.TreeListColumn tlcFOLDER_NAME;
-        private DevExpress.XtraTreeList.Columns.TreeListColumn tlcFOLDER_ID;
+        private DevExpress.XtraTreeList.Columns.TreeListColumn tlcDOC_DESCRIPTION;
+        private DevExpress.XtraTreeList.Columns.TreeListColumn tlcFILETYPE_ID;
         private ToolStripButton tsbtnSend;
         private ToolStripButton tsbtnAttach;
         private RepositoryItemImageComboBox riicFileType;
@@ -2087,11 +2087,11 @@ namespace Mail
             this.txtSubject = new System.Windows.Forms.TextBox();
             this.txtTo = new System.Windows.Forms.TextBox();
             this.xtlAttachments = new DevExpress.XtraTreeList.TreeList();
-            this.tlcFOLDER_ID = new DevExpress.XtraTreeList.Columns.TreeListColumn();
+            this.tlcFILETYPE_ID = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.riicFileType = new DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox();
             this.imlFileType = new System.Windows.Forms.ImageList();
             this.tclDoc_no = new DevExpress.XtraTreeList.Columns.TreeListColumn();
-            this.tlcFOLDER_NAME = new DevExpress.XtraTreeList.Columns.TreeListColumn();
+            this.tlcDOC_DESCRIPTION = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.cmnuDelete = new System.Windows.Forms.ContextMenuStrip();
             this.insertAttachmentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.existingFromWrenchToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -2176,9 +2176,9 @@ namespace Mail
             // 
          
             this.xtlAttachments.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {
-            this.tlcFOLDER_ID,
+            this.tlcFILETYPE_ID,
             this.tclDoc_no,
-            this.tlcFOLDER_NAME});
+            this.tlcDOC_DESCRIPTION});
             this.xtlAttachments.ContextMenuStrip = this.cmnuDelete;
             resources.ApplyResources(this.xtlAttachments, "xtlAttachments");
             this.xtlAttachments.ImageIndexFieldName = "FOLDER_ID";
@@ -2194,15 +2194,15 @@ namespace Mail
             this.toolTip1.SetToolTip(this.xtlAttachments, resources.GetString("xtlAttachments.ToolTip"));
            
             // 
-            // tlcFOLDER_ID
+            // tlcFILETYPE_ID
             // 
-            resources.ApplyResources(this.tlcFOLDER_ID, "tlcFOLDER_ID");
-            this.tlcFOLDER_ID.ColumnEdit = this.riicFileType;
-            this.tlcFOLDER_ID.FieldName = "FILETYPE_ID";
-            this.tlcFOLDER_ID.Name = "tlcFOLDER_ID";
-            this.tlcFOLDER_ID.OptionsColumn.AllowEdit = false;
-            this.tlcFOLDER_ID.OptionsColumn.AllowMoveToCustomizationForm = false;
-            this.tlcFOLDER_ID.OptionsColumn.ShowInCustomizationForm = false;
+            resources.ApplyResources(this.tlcFILETYPE_ID, "tlcFILETYPE_ID");
+            this.tlcFILETYPE_ID.ColumnEdit = this.riicFileType;
+            this.tlcFILETYPE_ID.FieldName = "FILETYPE_ID";
+            this.tlcFILETYPE_ID.Name = "tlcFILETYPE_ID";
+            this.tlcFILETYPE_ID.OptionsColumn.AllowEdit = false;
+            this.tlcFILETYPE_ID.OptionsColumn.AllowMoveToCustomizationForm = false;
+            this.tlcFILETYPE_ID.OptionsColumn.ShowInCustomizationForm = false;
             // 
             // riicFileType
             // 
@@ -2238,16 +2238,16 @@ namespace Mail
             this.tclDoc_no.OptionsColumn.ReadOnly = true;
             this.tclDoc_no.OptionsColumn.ShowInCustomizationForm = false;
             // 
-            // tlcFOLDER_NAME
+            // tlcDOC_DESCRIPTION
             // 
-            resources.ApplyResources(this.tlcFOLDER_NAME, "tlcFOLDER_NAME");
-            this.tlcFOLDER_NAME.FieldName = "DOC_DESCRIPTION";
-            this.tlcFOLDER_NAME.Name = "tlcFOLDER_NAME";
-            this.tlcFOLDER_NAME.OptionsColumn.AllowEdit = false;
-            this.tlcFOLDER_NAME.OptionsColumn.AllowMove = false;
-            this.tlcFOLDER_NAME.OptionsColumn.AllowMoveToCustomizationForm = false;
-            this.tlcFOLDER_NAME.OptionsColumn.ReadOnly = true;
-            this.tlcFOLDER_NAME.OptionsColumn.ShowInCustomizationForm = false;
+            resources.ApplyResources(this.tlcDOC_DESCRIPTION, "tlcDOC_DESCRIPTION");
+            this.tlcDOC_DESCRIPTION.FieldName = "DOC_DESCRIPTION";
+            this.tlcDOC_DESCRIPTION.Name = "tlcDOC_DESCRIPTION";
+            this.tlcDOC_DESCRIPTION.OptionsColumn.AllowEdit = false;
+            this.tlcDOC_DESCRIPTION.OptionsColumn.AllowMove = false;
+            this.tlcDOC_DESCRIPTION.OptionsColumn.AllowMoveToCustomizationForm = false;
+            this.tlcDOC_DESCRIPTION.OptionsColumn.ReadOnly = true;
+            this.tlcDOC_DESCRIPTION.OptionsColumn.ShowInCustomizationForm = false;
             // 
             // cmnuDelete
             // 

@@ -41,7 +41,7 @@ namespace Mail
 		private System.Windows.Forms.ToolStripComboBox toolStripComboBox_Priority;
 		private System.Windows.Forms.ToolStrip tsmail;
 		private System.Windows.Forms.ToolStripComboBox toolStripComboBox_Priority1;
-		private DevExpress.XtraTreeList.Columns.TreeListColumn tlcFOLDER_ID;
+		private DevExpress.XtraTreeList.Columns.TreeListColumn tlcFILETYPE_ID;
 		private System.Windows.Forms.ToolStripButton tsbtnSend;
 		private System.Windows.Forms.ToolStripButton tsbtnAttach;
         private DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox riicFileType;
@@ -409,7 +409,7 @@ namespace Mail
             this.txtSubject = new System.Windows.Forms.TextBox();
             this.txtTo = new System.Windows.Forms.TextBox();
             this.xtlAttachments = new DevExpress.XtraTreeList.TreeList();
-            this.tlcFOLDER_ID = new DevExpress.XtraTreeList.Columns.TreeListColumn();
+            this.tlcFILETYPE_ID = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.riicFileType = new DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox();
             this.imlFileType = new System.Windows.Forms.ImageList();
             this.tclDoc_no = new DevExpress.XtraTreeList.Columns.TreeListColumn();
@@ -497,7 +497,7 @@ namespace Mail
             // 
             // xtlAttachments
             // 
-            this.xtlAttachments.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {this.tlcFOLDER_ID,
+            this.xtlAttachments.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[] {this.tlcFILETYPE_ID,
             this.tclDoc_no,
             this.tlcDOC_DESCRIPTION});
             this.xtlAttachments.ContextMenuStrip = this.cmnuDelete;
@@ -514,15 +514,15 @@ namespace Mail
             this.riicFileType});
             this.toolTip1.SetToolTip(this.xtlAttachments, resources.GetString("xtlAttachments.ToolTip"));
             // 
-            // tlcFOLDER_ID
+            // tlcFILETYPE_ID
             // 
-            resources.ApplyResources(this.tlcFOLDER_ID, "tlcFOLDER_ID");
-            this.tlcFOLDER_ID.ColumnEdit = this.riicFileType;
-            this.tlcFOLDER_ID.FieldName = "FILETYPE_ID";
-            this.tlcFOLDER_ID.Name = "tlcFOLDER_ID";
-            this.tlcFOLDER_ID.OptionsColumn.AllowEdit = false;
-            this.tlcFOLDER_ID.OptionsColumn.AllowMoveToCustomizationForm = false;
-            this.tlcFOLDER_ID.OptionsColumn.ShowInCustomizationForm = false;
+            resources.ApplyResources(this.tlcFILETYPE_ID, "tlcFILETYPE_ID");
+            this.tlcFILETYPE_ID.ColumnEdit = this.riicFileType;
+            this.tlcFILETYPE_ID.FieldName = "FILETYPE_ID";
+            this.tlcFILETYPE_ID.Name = "tlcFILETYPE_ID";
+            this.tlcFILETYPE_ID.OptionsColumn.AllowEdit = false;
+            this.tlcFILETYPE_ID.OptionsColumn.AllowMoveToCustomizationForm = false;
+            this.tlcFILETYPE_ID.OptionsColumn.ShowInCustomizationForm = false;
             // 
             // riicFileType
             // 
