@@ -508,7 +508,7 @@ namespace Mail
             {
                 try
                 {
-                    this.oTools.ErrorLog(oExp.ToString(), oExp.Message, "btnOk_Click", this.Name, "Mail");
+                    this.oTools.ErrorLog(oExp.ToString(), oExp.Message, "xtlActionPoint_FocusedNodeChanged", this.Name, "Mail");
                 }
                 catch { }
             }
