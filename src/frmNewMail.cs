@@ -877,9 +877,6 @@ namespace Mail
                 if (oMailTools.ValidateLoginAndMailId(ref oDsTo, txtTo.Text, txtCC.Text, "", true, true, ref sErr) == -1)
                     throw new Exception(sErr);
 
-                sEmailMsg = txtMessage.Text.ToString();
-
-
                 sEmailMsg = oTools.ReplaceTags(lambEditor.DocumentText.Trim(),true, ref sErr);
                 if (oDsAttachments != null && oDsAttachments.Tables.Count > 0 && oDsAttachments.
                    Tables[0].Rows.Count > 0 && oDsAttachments.Tables[0].Columns.Contains("WRENCH_DOC"))
